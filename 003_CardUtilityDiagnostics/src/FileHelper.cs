@@ -1,0 +1,17 @@
+using System.Diagnostics;
+
+namespace CardUtility.Diagnostics
+{
+    internal static class FileHelper
+    {
+        /// <summary>
+        /// Throws if the file does not exist; FileVersion may be null when the file has no version
+        /// resource.
+        /// </summary>
+        internal static string GetFileVersion(string fileName)
+        {
+            string fileVersion = FileVersionInfo.GetVersionInfo(fileName).FileVersion;
+            return fileVersion;
+        }
+    }
+}
