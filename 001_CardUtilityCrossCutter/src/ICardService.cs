@@ -21,7 +21,7 @@ namespace CardUtility.CrossCutter
         /// <summary>
         /// Returns the smart card currently in context.
         /// </summary>
-        PrilaRaAPI.SmartCard Card {get;set;}    
+        HSSmartCardAPI.SmartCard Card {get;set;}    
         /// <summary>
         /// Get the card details
         /// </summary>

@@ -32,7 +32,7 @@ namespace CardUtility.UI
         {
             // The result is not used; the call is awaited only so the shared middleware data is
             // filled in before the sections below read it.
-            var middlewareInfo = await _presenter.GetMiddlewareInfo();
+            await _presenter.GetMiddlewareInfo();
 
             GemMiddleware();
             Series8Middleware();

@@ -24,6 +24,10 @@ namespace CardUtility.Core
                     return ProcessorType.NCI;
                 case SCardInterfaceProviderType.CONTACTED_SERIES_8:
                     return ProcessorType.Series8;
+                case SCardInterfaceProviderType.CT_API:
+                    return ProcessorType.Middleware;
+                case SCardInterfaceProviderType.SCardInterfaceProviderType_MicrosoftPKCS11:
+                    return ProcessorType.PKCS11;
 
                 default:
                     return ProcessorType.Unknown;
@@ -44,6 +48,10 @@ namespace CardUtility.Core
                     return SCardInterfaceProviderType.CONTACTED_NXP_AUTHENTIC;
                 case ProcessorType.NCI:
                     return SCardInterfaceProviderType.CONTACTED_SERIES_8;
+                case ProcessorType.Middleware:
+                    return SCardInterfaceProviderType.CT_API;
+                case ProcessorType.PKCS11:
+                    return SCardInterfaceProviderType.SCardInterfaceProviderType_MicrosoftPKCS11;
                 default:
                     return SCardInterfaceProviderType.Unknown;
             }
@@ -90,9 +98,9 @@ namespace CardUtility.Core
             switch (value)
             {
                 case PlatformEnrollmentMode.CM_ENROLL_WITHOUT_NCIAPPLET:
-                    return Series8AppletType.NHaIS;
+                    return Series8AppletType.Agile;
                 case PlatformEnrollmentMode.CM_ENROLL_WITH_NCIAPPLET:
-                    return Series8AppletType.NCIA;
+                    return Series8AppletType.Compatibility;
 
                 default:
                     return Series8AppletType.Unknown;
@@ -103,9 +111,9 @@ namespace CardUtility.Core
         {
             switch (value)
             {
-                case Series8AppletType.NHaIS:
+                case Series8AppletType.Agile:
                     return PlatformEnrollmentMode.CM_ENROLL_WITHOUT_NCIAPPLET;
-                case Series8AppletType.NCIA:
+                case Series8AppletType.Compatibility:
                     return PlatformEnrollmentMode.CM_ENROLL_WITH_NCIAPPLET;
 
                 default:

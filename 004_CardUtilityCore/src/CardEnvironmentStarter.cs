@@ -75,11 +75,11 @@ namespace CardUtility.Core
             var configReader = new ConfigReader();
 
             // Setup readers to ignore
-            string readerList = configReader.GetString(ConfigurationKeys.WinSCardDeniedReaderList);
+            string readerList = configReader.GetString(ConfigurationKeys.DeniedReaderList);
             // Reader settings are copied into WinSCardConfig before the environment is
             // initialised.
-            bool skipSupportedReaderHardwareChecks = configReader.GetBool(ConfigurationKeys.WinSCardSkipSupportedReaderHardwareChecks);
-            bool disableUpdateDeviceInfoChecks = configReader.GetBool(ConfigurationKeys.WinSCardDisableUpdateDeviceInfoChecks);
+            bool skipSupportedReaderHardwareChecks = configReader.GetBool(ConfigurationKeys.SkipSupportedReaderHardwareChecks);
+            bool disableUpdateDeviceInfoChecks = configReader.GetBool(ConfigurationKeys.DisableUpdateDeviceInfoChecks);
             List<string> deniedReaderList = null;
 
             // An empty or whitespace list leaves DeniedReaderList null rather than an empty list.

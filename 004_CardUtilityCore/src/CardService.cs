@@ -20,7 +20,7 @@ namespace CardUtility.Core
         /// The same shared list is handed to every instance, so a caller that changes it changes it
         /// for all of them.
         /// </summary>
-        private static readonly List<CertificateType> _certificateTypes = new List<CertificateType> { CertificateType.Authentication, CertificateType.Signing };
+        private static readonly List<CertificateType> _certificateTypes = new List<CertificateType> { CertificateType.AUTHCA, CertificateType.CCCA };
         private ICardAdapter _cardAdapter;
 
         public CardService(SmartCard card, ICardAdapter cardAdapter)

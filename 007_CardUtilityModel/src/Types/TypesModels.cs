@@ -28,20 +28,30 @@ namespace CardUtility.Model.Types
         PKCS11 = 1,
         PIVAPI = 2,
         CIVAPI = 3,
-        Unknown = 4
+        Unknown = 4,
+        Gemalto = 5,
+        NXP = 6,
+        NCI = 7,
+        Series8 = 8
     }
 
     public enum Series8AppletType
     {
         Compatibility = 0,
         Agile = 1,
-        Unknown = 2
+        Unknown = 2,
+        Piv = 3
     }
 
     public enum Series8MiddlewareType
     {
         Gemalto = 0,
         Oberthur = 1,
-        Unknown = 2
+        Unknown = 2,
+        NCI = 3,
+        Authentic = 4,
+        Auto = 5,
+        GemaltoOberthur = 6,
+        Piv = 7
     }
 }
