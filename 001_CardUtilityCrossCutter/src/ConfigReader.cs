@@ -20,7 +20,9 @@ namespace CardUtility.CrossCutter
         SkipSupportedReaderHardwareChecks,
         DisableUpdateDeviceInfoChecks,
         ServerEnvironment,
-        PKIURL
+        PKIURL,
+        CIMAuthServiceHost,
+        CIS1AuthServiceHost
     };
 
     public class ConfigReader
