@@ -144,6 +144,7 @@ namespace CardUtility.UI
             // 
             // dgv_Summary
             // 
+            this.dgv_Summary.AllowUserToAddRows = false;
             this.dgv_Summary.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.AllCells;
             this.dgv_Summary.AutoSizeRowsMode = System.Windows.Forms.DataGridViewAutoSizeRowsMode.AllCells;
             this.dgv_Summary.BackgroundColor = System.Drawing.Color.White;
