@@ -116,33 +116,33 @@ namespace CMSPlatformMethods
         {
             foreach (var view in new[] { RegistryView.Registry64, RegistryView.Registry32 })
             {
-                using (var uninstall = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, view).OpenSubKey(UninstallKey))
+                // Left open: under Mono, closing a key also closes the program's other handles on
+                // the same path, and the installed-software provider keeps one on this key.
+                var uninstall = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, view).OpenSubKey(UninstallKey);
+                foreach (var name in uninstall?.GetSubKeyNames() ?? new string[0])
                 {
-                    foreach (var name in uninstall?.GetSubKeyNames() ?? new string[0])
+                    using (var key = uninstall.OpenSubKey(name))
                     {
-                        using (var key = uninstall.OpenSubKey(name))
+                        var displayName = key?.GetValue("DisplayName") as string;
+                        if (displayName == null || displayName.IndexOf(displayNameFragment, StringComparison.OrdinalIgnoreCase) < 0)
+                            continue;
+                        var version = key.GetValue("DisplayVersion") as string ?? string.Empty;
+                        var parts = version.Split('.');
+                        int.TryParse(parts[0], out int major);
+                        int.TryParse(parts.Length > 1 ? parts[1] : string.Empty, out int minor);
+                        return new MiddlewareDetails
                         {
-                            var displayName = key?.GetValue("DisplayName") as string;
-                            if (displayName == null || displayName.IndexOf(displayNameFragment, StringComparison.OrdinalIgnoreCase) < 0)
-                                continue;
-                            var version = key.GetValue("DisplayVersion") as string ?? string.Empty;
-                            var parts = version.Split('.');
-                            int.TryParse(parts[0], out int major);
-                            int.TryParse(parts.Length > 1 ? parts[1] : string.Empty, out int minor);
-                            return new MiddlewareDetails
-                            {
-                                Detected = "true",
-                                UUID = name,
-                                Name = displayName,
-                                Publisher = key.GetValue("Publisher") as string,
-                                Platform = view == RegistryView.Registry64 ? "x64" : "x86",
-                                DisplayVersion = version,
-                                VersionMajor = major,
-                                VersionMinor = minor,
-                                Revision = parts.Length > 3 ? parts[2] : string.Empty,
-                                BuildNo = parts.Last()
-                            };
-                        }
+                            Detected = "true",
+                            UUID = name,
+                            Name = displayName,
+                            Publisher = key.GetValue("Publisher") as string,
+                            Platform = view == RegistryView.Registry64 ? "x64" : "x86",
+                            DisplayVersion = version,
+                            VersionMajor = major,
+                            VersionMinor = minor,
+                            Revision = parts.Length > 3 ? parts[2] : string.Empty,
+                            BuildNo = parts.Last()
+                        };
                     }
                 }
             }

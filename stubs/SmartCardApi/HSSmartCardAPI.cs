@@ -48,6 +48,9 @@ namespace HSSmartCardAPI
             var card = Simulation.Reader(SmartCardReaderName)?.Card;
             if (card == null)
                 return CommonReturnCode.ERR_NO_CARD;
+            // A card of no known series is one the API does not support.
+            if (card.Series == 0)
+                return CommonReturnCode.ERR_UNSUPPORTED;
             _serial = card.Serial;
             _activeApplet = card.Applets.FirstOrDefault()?.Name;
             CardInfo = new SCardInfo
