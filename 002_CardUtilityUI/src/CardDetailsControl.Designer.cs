@@ -29,6 +29,7 @@ namespace CardUtility.UI
         private void InitializeComponent()
         {
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             this.pnl_CardDetails = new System.Windows.Forms.Panel();
             this.lbl_CardDetails = new System.Windows.Forms.Label();
             this.dgv_CardDetails = new System.Windows.Forms.DataGridView();
@@ -81,6 +82,10 @@ namespace CardUtility.UI
             this.dgv_CardDetails.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.CardDetailName,
             this.CardDetailValue});
+            dataGridViewCellStyle2.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            dataGridViewCellStyle2.SelectionBackColor = System.Drawing.Color.White;
+            dataGridViewCellStyle2.SelectionForeColor = System.Drawing.Color.Black;
+            this.dgv_CardDetails.DefaultCellStyle = dataGridViewCellStyle2;
             this.dgv_CardDetails.Location = new System.Drawing.Point(14, 44);
             this.dgv_CardDetails.Name = "dgv_CardDetails";
             this.dgv_CardDetails.ReadOnly = true;

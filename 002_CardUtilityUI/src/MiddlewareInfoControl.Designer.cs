@@ -28,6 +28,7 @@ namespace CardUtility.UI
         /// </summary>
         private void InitializeComponent()
         {
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             this.pnl_MiddlewareInfo = new System.Windows.Forms.Panel();
             this.dgv_InstalledMiddleware = new System.Windows.Forms.DataGridView();
             this.dgv_InstalledMiddlewareName = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -50,6 +51,9 @@ namespace CardUtility.UI
             this.pnl_MiddlewareInfo.Padding = new System.Windows.Forms.Padding(8);
             this.pnl_MiddlewareInfo.Size = new System.Drawing.Size(1300, 170);
             this.pnl_MiddlewareInfo.TabIndex = 0;
+            dataGridViewCellStyle1.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            dataGridViewCellStyle1.SelectionBackColor = System.Drawing.Color.White;
+            dataGridViewCellStyle1.SelectionForeColor = System.Drawing.Color.Black;
             //
             // dgv_InstalledMiddleware
             //
@@ -64,6 +68,7 @@ namespace CardUtility.UI
             this.dgv_InstalledMiddleware.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.dgv_InstalledMiddlewareName,
             this.dgv_InstalledMiddlewareValue});
+            this.dgv_InstalledMiddleware.DefaultCellStyle = dataGridViewCellStyle1;
             this.dgv_InstalledMiddleware.Dock = System.Windows.Forms.DockStyle.Left;
             this.dgv_InstalledMiddleware.Name = "dgv_InstalledMiddleware";
             this.dgv_InstalledMiddleware.ReadOnly = true;
@@ -98,6 +103,7 @@ namespace CardUtility.UI
             this.dgv_CardSeries.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.dgv_CardSeriesName,
             this.dgv_CardSeriesValue});
+            this.dgv_CardSeries.DefaultCellStyle = dataGridViewCellStyle1;
             this.dgv_CardSeries.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dgv_CardSeries.Name = "dgv_CardSeries";
             this.dgv_CardSeries.ReadOnly = true;
