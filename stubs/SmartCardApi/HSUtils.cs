@@ -38,7 +38,7 @@ namespace HSUtils
             return description?.Description ?? string.Empty;
         }
 
-        public static void Fill<T>(this T[] array, T value)
+        public static void Fill(this byte[] array, byte value)
         {
             for (int i = 0; i < array.Length; i++)
                 array[i] = value;
