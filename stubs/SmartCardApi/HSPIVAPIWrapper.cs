@@ -124,17 +124,21 @@ namespace HSPIVAPIWrapper
             return OnCard(cardHandle, card => PIVAPIReturnCode.ErrorNoError);
         }
 
-        /// <summary>Reads the data object named by its OID; a buffer too small (or none) is told the length needed.</summary>
+        /// <summary>Reads the data object named by its OID.</summary>
         public PIVAPIReturnCode GetData(uint cardHandle, byte[] oid, uint oidLength, byte[] data, ref uint dataLength)
         {
             byte[] value = null;
             var returnCode = OnCard(cardHandle, card => card.GetData(System.Text.Encoding.ASCII.GetString(oid, 0, (int)oidLength), out value));
-            if (returnCode != PIVAPIReturnCode.ErrorNoError)
-                return returnCode;
-            var fits = data != null && data.Length >= value.Length;
+            return returnCode == PIVAPIReturnCode.ErrorNoError ? CopyOut(value, data, ref dataLength) : returnCode;
+        }
+
+        /// <summary>Copies a result into the caller's buffer; a buffer too small (or none) is told the length needed.</summary>
+        internal static PIVAPIReturnCode CopyOut(byte[] result, byte[] buffer, ref uint length)
+        {
+            var fits = buffer != null && buffer.Length >= result.Length;
             if (fits)
-                Array.Copy(value, data, value.Length);
-            dataLength = (uint)value.Length;
+                Array.Copy(result, buffer, result.Length);
+            length = (uint)result.Length;
             return fits ? PIVAPIReturnCode.ErrorNoError : PIVAPIReturnCode.ErrorInvalidBufferSize;
         }
 

@@ -52,19 +52,13 @@ namespace HSPIVCIVIdemia
             return OnCard(hCardHandle, card => card.ZeroizeKey(keyReference));
         }
 
-        /// <summary>The response, status word last, goes into pData; a buffer too small is told the length needed.</summary>
+        /// <summary>The response, status word last, goes into pData.</summary>
         PIVAPIReturnCode IdemiaCIVAPIWrapperDelegateContract.OnPIVSendApdu(uint hCardHandle, byte[] pCommandAPDU, uint commandAPDULength, ref byte[] pData, ref uint pDataLength, bool useSM)
         {
             var command = new byte[commandAPDULength];
             Array.Copy(pCommandAPDU, command, commandAPDULength);
             var returnCode = Transmit(hCardHandle, command, out byte[] response);
-            if (returnCode != PIVAPIReturnCode.ErrorNoError)
-                return returnCode;
-            var fits = pData != null && pData.Length >= response.Length;
-            if (fits)
-                Array.Copy(response, pData, response.Length);
-            pDataLength = (uint)response.Length;
-            return fits ? PIVAPIReturnCode.ErrorNoError : PIVAPIReturnCode.ErrorInvalidBufferSize;
+            return returnCode == PIVAPIReturnCode.ErrorNoError ? CopyOut(response, pData, ref pDataLength) : returnCode;
         }
 
         /// <summary>The simulated library keeps no log of its own.</summary>
