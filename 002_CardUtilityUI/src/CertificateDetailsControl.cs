@@ -23,6 +23,9 @@ namespace CardUtility.UI
 
             rtb_PEM.Dock = DockStyle.Fill;
             pnl_PEM.Dock = DockStyle.Fill;
+
+            // Anchored to the bottom, Mono lays the link out below the panel, out of reach.
+            lnk_Back.Dock = DockStyle.Bottom;
         }
 
         public void ShowControl()
@@ -57,6 +60,8 @@ namespace CardUtility.UI
             dgv_Summary.DataSource = bindingList;
 
             bindingList.ResetBindings(false);
+            // Mono does not apply the grid's AllCells sizing to data bound after it is shown.
+            dgv_Summary.AutoResizeColumn(CertDataName.Index, DataGridViewAutoSizeColumnMode.AllCells);
 
             rtb_ASN1.Text = certData.Asn1;
 

@@ -52,6 +52,7 @@ namespace CardUtility.UI
             this.pnl_MiddlewareInfo.Size = new System.Drawing.Size(1300, 170);
             this.pnl_MiddlewareInfo.TabIndex = 0;
             dataGridViewCellStyle1.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            dataGridViewCellStyle1.ForeColor = System.Drawing.Color.Black;
             dataGridViewCellStyle1.SelectionBackColor = System.Drawing.Color.White;
             dataGridViewCellStyle1.SelectionForeColor = System.Drawing.Color.Black;
             //
@@ -128,7 +129,7 @@ namespace CardUtility.UI
             // MiddlewareInfoControl
             //
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.Controls.Add(this.pnl_MiddlewareInfo);
             this.Name = "MiddlewareInfoControl";
             this.Size = new System.Drawing.Size(1300, 170);

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -88,6 +89,34 @@ namespace CardUtility.Tests
 
         public string[][] Rows(string grid) => OnUi(() => ((DataGridView)Find(grid)).Rows.Cast<DataGridViewRow>()
             .Select(row => row.Cells.Cast<DataGridViewCell>().Select(cell => Convert.ToString(cell.Value)).ToArray()).ToArray());
+
+        /// <summary>The cells of a grid, as "row,column", whose area paints no dark pixel.</summary>
+        public string[] BlankCells(string grid) => OnUi(() =>
+        {
+            var view = (DataGridView)Find(grid);
+            using (var bitmap = new Bitmap(view.Width, view.Height))
+            {
+                view.DrawToBitmap(bitmap, new Rectangle(Point.Empty, view.Size));
+                return (from DataGridViewRow row in view.Rows
+                        from DataGridViewCell cell in row.Cells
+                        let area = Rectangle.Intersect(view.GetCellDisplayRectangle(cell.ColumnIndex, row.Index, true), new Rectangle(Point.Empty, view.Size))
+                        where !Enumerable.Range(area.Left, area.Width).Any(x => Enumerable.Range(area.Top, area.Height).Any(y => bitmap.GetPixel(x, y).GetBrightness() < 0.5))
+                        select row.Index + "," + cell.ColumnIndex).ToArray();
+            }
+        });
+
+        public bool IsWideEnoughForItsCells(string grid, string column) => OnUi(() =>
+        {
+            var view = (DataGridView)Find(grid);
+            return view.Rows.Cast<DataGridViewRow>().All(row =>
+                view.Columns[column].Width >= TextRenderer.MeasureText(Convert.ToString(row.Cells[column].Value), view.DefaultCellStyle.Font).Width);
+        });
+
+        public Rectangle ScreenBounds(string path) => OnUi(() =>
+        {
+            var control = Find(path);
+            return control.RectangleToScreen(control.ClientRectangle);
+        });
 
         public string Header(string grid, string column) => OnUi(() => ((DataGridView)Find(grid)).Columns[column].HeaderText);
 

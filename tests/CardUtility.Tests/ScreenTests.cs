@@ -39,6 +39,10 @@ namespace CardUtility.Tests
                 Assert.Contains(middleware, row => row[0] == "Gemalto middleware:" && row[1] == "Not installed");
                 // The latest OT middleware puts series 8 cards on the middleware processor.
                 Assert.Contains(program.Ui.Rows("dgv_CardSeries"), row => row[0] == "Series 8 processor:" && row[1] == "Middleware");
+                // Every row reads on the screen, and the panel ends above the tab captions.
+                Assert.Empty(program.Ui.BlankCells("dgv_InstalledMiddleware"));
+                Assert.Empty(program.Ui.BlankCells("dgv_CardSeries"));
+                Assert.True(program.Ui.ScreenBounds("ctrl_MiddlewareInfo").Bottom <= program.Ui.ScreenBounds("tab_MainTabs").Top);
             }
         }
 
@@ -103,6 +107,7 @@ namespace CardUtility.Tests
                 OpenCardOfFirstReader(ui);
                 Assert.Equal("tab_CardManagement", ui.SelectedTab());
                 Assert.Contains(ui.Rows("ctrl_CardDetails/dgv_CardDetails"), row => row[0] == "Serial Number:" && row[1] == "0800000000000001");
+                Assert.Empty(ui.BlankCells("ctrl_CardDetails/dgv_CardDetails"));
                 Assert.Equal(new[] { "COMPATIBILITY", "AGILE" }, ui.Rows("dgv_Applets").Select(r => r[0]));
 
                 ui.ClickLink("lnk_AdvancedCardInfo");
@@ -150,6 +155,8 @@ namespace CardUtility.Tests
                 Assert.Contains(ui.Rows("dgv_Summary"), row => row[0] == "Subject" && row[1].Contains("CN=555000000001"));
                 Assert.StartsWith("-----BEGIN CERTIFICATE-----", ui.Text("rtb_PEM"));
                 Assert.Contains("Sequence", ui.Text("rtb_ASN1"));
+                Assert.True(ui.IsWideEnoughForItsCells("dgv_Summary", "CertDataName"));
+                Assert.True(ui.ScreenBounds("pnl_CertInfo").Contains(ui.ScreenBounds("lnk_Back")));
 
                 ui.ClickLink("lnk_Back");
                 Wait.Until(() => ui.IsVisible("ctrl_KeyContainerList"), "the key container list is back");
