@@ -24,11 +24,13 @@ namespace CardUtility.UI
         public string Passcode { get; set; }
 
         /// <summary>
-        /// Shows the active reader's card, or clears the panel when that reader has no card.
+        /// Shows the active reader's card, or clears the panel when that reader has no card. The
+        /// right-hand panels belong to the card shown before, so they are hidden.
         /// </summary>
         public async Task DisplayCardDetails()
         {
             var form = UiUtility.GetMainForm(this);
+            form.HideAllControlsOnCardTab();
             var cardService = form.Presenter.GetCardService(form.ActiveReaderDeviceId);
 
             if (cardService == null)

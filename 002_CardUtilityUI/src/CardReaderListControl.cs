@@ -18,25 +18,29 @@ namespace CardUtility.UI
         }
 
         /// <summary>
-        /// A null or empty list shows that no reader was found and clears the reader details.
+        /// A null or empty list shows that no reader was found. The active reader's details are
+        /// shown afresh, or cleared when that reader is no longer listed.
         /// </summary>
         public void UpdateReaderList(List<CardReader> readers)
         {
             _readers = readers ?? new List<CardReader>();
             dgv_CardReaders.Rows.Clear();
 
-            if (_readers.Count == 0)
-            {
-                dgv_CardReaders.Columns["ReaderName"].HeaderText = "No card readers found";
-                UiUtility.GetMainForm(this).CardReaderDetailsControl.ClearActiveReaderInfo();
-                return;
-            }
-
-            dgv_CardReaders.Columns["ReaderName"].HeaderText = "Card Readers";
+            dgv_CardReaders.Columns["ReaderName"].HeaderText = _readers.Count == 0 ? "No card readers found" : "Card Readers";
             foreach (var reader in _readers)
             {
                 dgv_CardReaders.Rows.Add(reader.Name);
             }
+
+            var form = UiUtility.GetMainForm(this);
+            var activeReader = _readers.Find(reader => reader.Attributes.StrDevInstID == form.ActiveReaderDeviceId);
+            if (activeReader == null)
+            {
+                form.CardReaderDetailsControl.ClearActiveReaderInfo();
+                return;
+            }
+
+            ShowReaderDetails(activeReader);
         }
 
         private void dgv_CardReaders_CellContentClick(object sender, DataGridViewCellEventArgs e)
@@ -48,9 +52,12 @@ namespace CardUtility.UI
             }
 
             UiUtility.ResetLinkColors(dgv_CardReaders, e);
+            ShowReaderDetails(_readers[e.RowIndex]);
+        }
 
+        private void ShowReaderDetails(CardReader reader)
+        {
             var form = UiUtility.GetMainForm(this);
-            var reader = _readers[e.RowIndex];
             var readerDeviceId = reader.Attributes.StrDevInstID;
 
             form.CardReaderDetailsControl.SetActiveReaderInfo(new ReaderDetails

@@ -208,6 +208,43 @@ namespace CardUtility.Tests
         }
 
         [Fact]
+        public void CardTab_ForAnotherReadersCard_DropsThePanelsOfTheCardBefore()
+        {
+            SimulatedReaders.Use();
+            using (var program = new RunningProgram())
+            {
+                var ui = program.Ui;
+                OpenCardOfFirstReader(ui);
+                ui.ClickCell("dgv_Applets", 0, 0);
+                Wait.Until(() => ui.Rows("dgv_KeyContainers").Length == 1, "the key containers are listed");
+
+                ui.SelectTab("tab_CardReaderManagement");
+                ui.ClickCell("ctrl_CardReaderList/dgv_CardReaders", 1, 0);
+                ui.ClickLink("lnk_ManageCard");
+                Wait.Until(() => ui.Rows("dgv_Applets").Length == 1, "the second card's applets show");
+                Assert.Contains(ui.Rows("ctrl_CardDetails/dgv_CardDetails"), row => row[0] == "Serial Number:" && row[1] == "1000000000000001");
+                Assert.False(ui.IsVisible("ctrl_KeyContainerList"));
+            }
+        }
+
+        [Fact]
+        public void ReaderTab_OpenedAgainAfterTheCardIsTakenOut_ShowsTheReaderWithoutIt()
+        {
+            SimulatedReaders.Use();
+            using (var program = new RunningProgram())
+            {
+                var ui = program.Ui;
+                OpenCardOfFirstReader(ui);
+
+                SimulatedReaders.Use(readers => ((JObject)SimulatedReaders.Reader(readers, 0)).Remove("card"));
+                ui.SelectTab("tab_CardReaderManagement");
+                Wait.Until(() => ui.Rows("dgv_CardReaderBasicInformation")[3][1] == "No smart card present", "the reader shows no card");
+                Assert.Equal("Simulated Reader 0", ui.Rows("dgv_CardReaderBasicInformation")[0][1]);
+                Assert.Empty(ui.Rows("ctrl_CardReaderDetails/dgv_CardDetails"));
+            }
+        }
+
+        [Fact]
         public void ReaderWithoutACard_ShowsNoCard_AndTheCardTabStaysEmpty()
         {
             SimulatedReaders.Use();
