@@ -78,7 +78,15 @@ namespace CardUtility.Tests
         public bool HasStarted()
         {
             var form = Window();
-            return form != null && (bool)form.Invoke((Func<bool>)(() => form.Visible && Find("btn_DiagnosticCheck").Enabled));
+            try
+            {
+                return form != null && (bool)form.Invoke((Func<bool>)(() => form.Visible && Find("btn_DiagnosticCheck").Enabled));
+            }
+            catch (InvalidOperationException)
+            {
+                // The form recreates its window handle while it loads.
+                return false;
+            }
         }
 
         public string Text(string path) => OnUi(() => Find(path).Text);
@@ -112,11 +120,9 @@ namespace CardUtility.Tests
                 view.Columns[column].Width >= TextRenderer.MeasureText(Convert.ToString(row.Cells[column].Value), view.DefaultCellStyle.Font).Width);
         });
 
-        public Rectangle ScreenBounds(string path) => OnUi(() =>
-        {
-            var control = Find(path);
-            return control.RectangleToScreen(control.ClientRectangle);
-        });
+        /// <summary>The controls' areas on the screen, taken together, as the window may still move.</summary>
+        public Rectangle[] ScreenBounds(params string[] paths) => OnUi(() => paths.Select(Find)
+            .Select(control => control.RectangleToScreen(control.ClientRectangle)).ToArray());
 
         public string Header(string grid, string column) => OnUi(() => ((DataGridView)Find(grid)).Columns[column].HeaderText);
 

@@ -42,7 +42,8 @@ namespace CardUtility.Tests
                 // Every row reads on the screen, and the panel ends above the tab captions.
                 Assert.Empty(program.Ui.BlankCells("dgv_InstalledMiddleware"));
                 Assert.Empty(program.Ui.BlankCells("dgv_CardSeries"));
-                Assert.True(program.Ui.ScreenBounds("ctrl_MiddlewareInfo").Bottom <= program.Ui.ScreenBounds("tab_MainTabs").Top);
+                var panelAndTabs = program.Ui.ScreenBounds("ctrl_MiddlewareInfo", "tab_MainTabs");
+                Assert.True(panelAndTabs[0].Bottom <= panelAndTabs[1].Top);
             }
         }
 
@@ -156,7 +157,8 @@ namespace CardUtility.Tests
                 Assert.StartsWith("-----BEGIN CERTIFICATE-----", ui.Text("rtb_PEM"));
                 Assert.Contains("Sequence", ui.Text("rtb_ASN1"));
                 Assert.True(ui.IsWideEnoughForItsCells("dgv_Summary", "CertDataName"));
-                Assert.True(ui.ScreenBounds("pnl_CertInfo").Contains(ui.ScreenBounds("lnk_Back")));
+                var panelAndBack = ui.ScreenBounds("pnl_CertInfo", "lnk_Back");
+                Assert.True(panelAndBack[0].Contains(panelAndBack[1]));
 
                 ui.ClickLink("lnk_Back");
                 Wait.Until(() => ui.IsVisible("ctrl_KeyContainerList"), "the key container list is back");
