@@ -75,16 +75,20 @@ namespace CardUtility.Tests
                 .Invoke(control, new[] { eventArgs });
         }
 
+        /// <summary>
+        /// Read without Invoke: the form recreates its window handle while it loads, which can fail
+        /// an Invoke or lose it.
+        /// </summary>
         public bool HasStarted()
         {
-            var form = Window();
             try
             {
-                return form != null && (bool)form.Invoke((Func<bool>)(() => form.Visible && Find("btn_DiagnosticCheck").Enabled));
+                var form = Window();
+                return form != null && form.Visible && form.Controls.Find("btn_DiagnosticCheck", true).First().Enabled;
             }
             catch (InvalidOperationException)
             {
-                // The form recreates its window handle while it loads.
+                // The open forms changed while they were read.
                 return false;
             }
         }
