@@ -84,7 +84,7 @@ namespace CardUtility.Tests
             try
             {
                 var form = Window();
-                return form != null && form.Visible && form.Controls.Find("btn_DiagnosticCheck", true).First().Enabled;
+                return form != null && form.Visible && Find("btn_DiagnosticCheck").Enabled;
             }
             catch (InvalidOperationException)
             {
