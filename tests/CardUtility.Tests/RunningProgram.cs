@@ -76,15 +76,15 @@ namespace CardUtility.Tests
         }
 
         /// <summary>
-        /// Read without Invoke: the form recreates its window handle while it loads, which can fail
-        /// an Invoke or lose it.
+        /// Read without Invoke, from the form once found: the form recreates its window handle
+        /// while it loads, which can fail or lose an Invoke and takes it out of the open forms.
         /// </summary>
         public bool HasStarted()
         {
             try
             {
                 var form = Window();
-                return form != null && form.Visible && Find("btn_DiagnosticCheck").Enabled;
+                return form != null && form.Visible && form.Controls.Find("btn_DiagnosticCheck", true).First().Enabled;
             }
             catch (InvalidOperationException)
             {
