@@ -199,7 +199,7 @@ namespace CardUtility.Tests
                 ui.ClickCell("ctrl_CardReaderList/dgv_CardReaders", 0, 0);
                 Wait.Until(() => ui.Rows("dgv_CardReaderBasicInformation").Length == 4, "the reader's details show");
 
-                File.WriteAllText(readersFile, "{ \"readers\": [] }");
+                SimulatedReaders.Write(readersFile, "{ \"readers\": [] }");
                 ui.SelectTab("tab_Documentation");
                 ui.SelectTab("tab_CardReaderManagement");
                 Wait.Until(() => ui.Header("ctrl_CardReaderList/dgv_CardReaders", "ReaderName") == "No card readers found", "no reader is told");

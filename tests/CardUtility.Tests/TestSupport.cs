@@ -31,9 +31,22 @@ namespace CardUtility.Tests
             foreach (var certificate in Directory.GetFiles(ExampleFolder, "*.pem"))
                 File.Copy(certificate, Path.Combine(folder, Path.GetFileName(certificate)), true);
             var file = Path.Combine(folder, "readers.json");
-            File.WriteAllText(file, readers.ToString());
+            Write(file, readers.ToString());
             Environment.SetEnvironmentVariable("CARDUTILITY_READERS", file);
             return file;
+        }
+
+        /// <summary>
+        /// Writes the readers file by renaming a new one over it: Mono refuses a write while the
+        /// running program reads the file in the background, but not a rename.
+        /// </summary>
+        public static void Write(string file, string text)
+        {
+            File.WriteAllText(file + ".new", text);
+            if (File.Exists(file))
+                File.Replace(file + ".new", file, null);
+            else
+                File.Move(file + ".new", file);
         }
 
         public static JToken Reader(JObject readers, int index) => readers["readers"][index];
