@@ -59,7 +59,30 @@ namespace CardUtility.Tests
         /// <summary>The main form once its window is up, or null.</summary>
         private static Form Window() => (Form)Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "MainForm" && f.IsHandleCreated);
 
-        private static void Later(Action action) => MainForm.BeginInvoke(action);
+        private static int _unreturnedClicks;
+
+        /// <summary>Runs the action on the UI thread later, counted until it returns.</summary>
+        private static void Later(Action action)
+        {
+            Interlocked.Increment(ref _unreturnedClicks);
+            MainForm.BeginInvoke((Action)(() =>
+            {
+                try
+                {
+                    action();
+                }
+                finally
+                {
+                    Interlocked.Decrement(ref _unreturnedClicks);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// Every click sent has returned. A click that opened a dialog returns once the dialog's
+        /// message loop has ended; under Mono, a quit posted before then is lost in that loop.
+        /// </summary>
+        public bool ClicksHaveReturned() => _unreturnedClicks == 0;
 
         private static Control Find(string path)
         {

@@ -181,7 +181,7 @@ namespace CardUtility.Tests
                 Wait.Until(() => ui.OpenForms().Contains("About"), "the About box is open");
                 Assert.StartsWith("Version ", ui.FormText("About", "lbl_Version"));
                 ui.ClickOnForm("About", "btn_Close");
-                Wait.Until(() => !ui.OpenForms().Contains("About"), "the About box is closed");
+                Wait.Until(() => !ui.OpenForms().Contains("About") && ui.ClicksHaveReturned(), "the About box is closed");
 
                 ui.ClickMenu("fileToolStripMenuItem", "closeToolStripMenuItem");
                 Wait.Until(() => program.HasEnded, "the program has ended");
