@@ -122,9 +122,9 @@ namespace CardUtility.CrossCutter
             RegistryKey subKey = null;
             try
             {
-                // The local machine is opened through the remote-registry API by name. Any failure
-                // here or below is logged and treated as "not set".
-                root = RegistryKey.OpenRemoteBaseKey(hive, Environment.MachineName);
+                // The local machine's hive is opened directly. Any failure here or below is logged
+                // and treated as "not set".
+                root = RegistryKey.OpenBaseKey(hive, RegistryView.Default);
                 if (root != null)
                 {
                     subKey = root.OpenSubKey(key);
@@ -169,7 +169,7 @@ namespace CardUtility.CrossCutter
             try
             {
                 // Dispatch is on the lower-cased full type name, so only string and bool are
-                // stored. Other types throw, and that is caught below.
+                // stored. Other types throw, and that is logged below.
                 switch (value.GetType().ToString().ToLower())
                 {
                     // Updating string and bool configuration.
@@ -188,9 +188,10 @@ namespace CardUtility.CrossCutter
             }
             catch (Exception e)
             {
-                // All failures, including the unsupported-type one, are logged and swallowed, so
-                // callers get no signal that the write did not happen.
+                // All failures, including the unsupported-type one, are logged and passed on to the
+                // caller, so a write that did not happen is never taken as saved.
                 Logger.Info(string.Format("ConfigReader set failed for key {0}. Exception is {1}", configurationKey, e.Message));
+                throw;
             }
         }
 

@@ -313,5 +313,18 @@ namespace CardUtility.Tests
             starter.StartCardEnvironment();
             Assert.Equal(SCardInterfaceProviderType.CONTACTED_SERIES_8, service.GetActiveProcessor(8).Data);
         }
+
+        [Fact]
+        public void CardEnvironmentStarter_TakesTheDeniedReadersFromTheMachineSettings()
+        {
+            _registry.Key(@"SOFTWARE\GARRADEX\Card Utility", ("DeniedReaderList", "Simulated Reader 2"));
+            SimulatedReaders.Use();
+            var service = NewMiddlewareService();
+
+            new CardEnvironmentStarter(new PlatformDataCollector(service), service).StartCardEnvironment();
+
+            Assert.Equal(new[] { "Simulated Reader 2" }, WinSCardConfig.DeniedReaderList);
+            Assert.Equal(new[] { "Simulated Reader 0", "Simulated Reader 1" }, new CardManager().GetCardReaders().Select(r => r.Name));
+        }
     }
 }
