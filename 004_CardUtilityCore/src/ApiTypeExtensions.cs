@@ -35,8 +35,7 @@ namespace CardUtility.Core
         }
 
         /// <summary>
-        /// This is not the exact reverse of ToMyProcessorType. NCI maps to CONTACTED_SERIES_8, and
-        /// Series8 falls to Unknown, so converting there and back changes some values.
+        /// The reverse of ToMyProcessorType, so converting there and back keeps every listed value.
         /// </summary>
         public static SCardInterfaceProviderType ToApiProcessorType(this ProcessorType value)
         {
@@ -47,6 +46,8 @@ namespace CardUtility.Core
                 case ProcessorType.NXP:
                     return SCardInterfaceProviderType.CONTACTED_NXP_AUTHENTIC;
                 case ProcessorType.NCI:
+                    return SCardInterfaceProviderType.CONTACTED_NXP_NCI;
+                case ProcessorType.Series8:
                     return SCardInterfaceProviderType.CONTACTED_SERIES_8;
                 case ProcessorType.Middleware:
                     return SCardInterfaceProviderType.CT_API;

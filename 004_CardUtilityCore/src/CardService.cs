@@ -48,9 +48,9 @@ namespace CardUtility.Core
             try
             {
                 uint cardSeries = Card.CardInfo.CardSeries;
-                // This is the card definition's own list, so the Clear and Add calls below reorder
-                // it in place for every later reader.
-                List<IAppletInfo> applets = Card.CardInfo.CardFeatures.ActiveAppletDefinition.Applets;
+                // A copy of the card definition's own list, so the Clear and Add calls below leave
+                // the definition whole for every later reader.
+                List<IAppletInfo> applets = new List<IAppletInfo>(Card.CardInfo.CardFeatures.ActiveAppletDefinition.Applets);
 
                 if (cardSeries == 8)
                 {
@@ -77,7 +77,7 @@ namespace CardUtility.Core
 
         /// <summary>
         /// Puts Agile before Compatibility, but only for series 8 with GemaltoOberthur middleware.
-        /// The list is changed in place, just as in GetAppletsInIssuanceOrder.
+        /// A copy of the list is reordered, just as in GetAppletsInIssuanceOrder.
         /// </summary>
         public DataResponse<List<IAppletInfo>> GetAppletsInViewingOrder()
         {
@@ -89,7 +89,7 @@ namespace CardUtility.Core
             try
             {
                 uint cardSeries = Card.CardInfo.CardSeries;
-                List<IAppletInfo> applets = Card.CardInfo.CardFeatures.ActiveAppletDefinition.Applets;
+                List<IAppletInfo> applets = new List<IAppletInfo>(Card.CardInfo.CardFeatures.ActiveAppletDefinition.Applets);
 
                 if (cardSeries == 8 && CentralData.CentralData.PlatformData.Series8ActiveMiddleware == Series8MiddlewareType.GemaltoOberthur)
                 {

@@ -152,10 +152,10 @@ namespace CardUtility.Core
         {
             Response response = new Response { IsSuccess = true };
 
-            // The handler is added on every call and never removed, so each call adds one more
-            // subscription to the shared platform instance.
-            _cmsPlatformDll.OnATRModeChanged += (sender, e) => 
-                SmartCardConfig.UpdateAllSCardInfoObjectsWithNewATRMode(e.AtrModeSet);
+            // Removed before it is added, so the shared platform instance holds the handler once
+            // however often this is called.
+            _cmsPlatformDll.OnATRModeChanged -= OnATRModeChanged;
+            _cmsPlatformDll.OnATRModeChanged += OnATRModeChanged;
 
             CommonReturnCode ret = _cmsPlatformDll.SetATRMiddlewareDetection(series8MiddlewareType.ToApiSeries8MiddlewareType(), null);
             // Active smart cards are refreshed whether or not the switch succeeded.
@@ -173,6 +173,9 @@ namespace CardUtility.Core
 
             return response;
         }
+
+        private static void OnATRModeChanged(object sender, CMSPlatformMethods.ATRModeChangedEventArgs e) =>
+            SmartCardConfig.UpdateAllSCardInfoObjectsWithNewATRMode(e.AtrModeSet);
 
         #endregion
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using CardUtility.Core;
 using CardUtility.Model.Platform;
@@ -130,6 +131,13 @@ namespace CardUtility.Tests
             var service = ServiceOfReader(0);
             service.GetAppletsInIssuanceOrder();
             Assert.Equal(new[] { "AGILE", "COMPATIBILITY" }, service.GetAppletsInViewingOrder().Data.Select(a => a.Name));
+
+            // A card without one of the two keeps its own applet list whole from call to call.
+            SimulatedReaders.Use(readers => SimulatedReaders.Reader(readers, 0)["card"]["applets"][1].Remove());
+            service = ServiceOfReader(0);
+            service.GetAppletsInIssuanceOrder();
+            Assert.True(service.GetAppletsInViewingOrder().IsSuccess);
+            Assert.Equal(new[] { null, "COMPATIBILITY" }, service.GetAppletsInViewingOrder().Data.Select(a => a?.Name));
         }
 
         [Fact]
@@ -258,6 +266,11 @@ namespace CardUtility.Tests
             Assert.Equal(Series8AppletType.Compatibility, CentralData.CentralData.PlatformData.Series8EnrollmentMode);
             Assert.False((await service.SetSeries8EnrollmentModeAsync(Series8AppletType.Piv)).IsSuccess);
             Assert.Equal(3, updates);
+
+            // However often the ATR mode is set, the platform tells the API of a change once.
+            await service.SetSeries8ActiveMiddlewareAsync(Series8MiddlewareType.Authentic);
+            var atrModeChanged = (Delegate)typeof(CMSPlatformMethods.CMSPlatform).GetField("OnATRModeChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(CMSPlatformMethods.CMSPlatform.GetInstance);
+            Assert.Single(atrModeChanged.GetInvocationList());
         }
 
         [Fact]
@@ -312,6 +325,9 @@ namespace CardUtility.Tests
             service.SetActiveProcessor(8, SCardInterfaceProviderType.CONTACTED_SERIES_8);
             starter.StartCardEnvironment();
             Assert.Equal(SCardInterfaceProviderType.CONTACTED_SERIES_8, service.GetActiveProcessor(8).Data);
+            // The processor stored for the check reads back as what the API holds.
+            Assert.Equal(SCardInterfaceProviderType.CONTACTED_SERIES_8, CentralData.CentralData.PlatformData.Series8ActiveProcessor.ToApiProcessorType());
+            Assert.Equal(SCardInterfaceProviderType.CONTACTED_NXP_NCI, SCardInterfaceProviderType.CONTACTED_NXP_NCI.ToMyProcessorType().ToApiProcessorType());
         }
 
         [Fact]
