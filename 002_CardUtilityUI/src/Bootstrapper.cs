@@ -85,8 +85,8 @@ namespace CardUtility.UI
             {
                 //try not to break when logging an exception
             }
-            // Exits with code 0 even though the process is ending on an error.
-            Environment.Exit(0);
+            // Exits with code 1, as the process is ending on an error.
+            Environment.Exit(1);
         }
 
         private void OnApplicationThreadException(object sender, ThreadExceptionEventArgs e)

@@ -209,8 +209,8 @@ namespace CardUtility.UI
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var aboutForm = new About();
-            aboutForm.ShowDialog();
+            using (var aboutForm = new About())
+                aboutForm.ShowDialog();
         }
 
         private void closeToolStripMenuItem_Click(object sender, EventArgs e)

@@ -199,12 +199,10 @@ namespace CardUtility.UI
             // Read once before the loop, so it must already be filled in when this method runs.
             bool latestSeries8Installed = CentralData.CentralData.DiagnosticsData.Middleware.IsLatestOTInstalled;
 
-            // Not cleared between keys, so a key with no ATR value prints the message left over
-            // from the previous key, or nothing if none has been set yet.
-            string atrInfo = string.Empty;
-
             foreach (var item in otCalaisRegistryInfo)
             {
+                // Cleared for each key, so a key with no ATR value prints nothing.
+                string atrInfo = string.Empty;
                 _outputControl.AddText("Registry values under: " + item.Key + ":\n");
                 foreach (var keyPair in item.Value)
                 {
