@@ -26,7 +26,7 @@ namespace CardUtility.Diagnostics
         /// </summary>
         private static readonly RegistryKey _registryKey64Bit = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).OpenSubKey(regPath);
         private static readonly RegistryKey _registryKey32Bit = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32).OpenSubKey(regPath);
-        private static Dictionary<string, Dictionary<string, string>> _softwareDetails = null;
+        private Dictionary<string, Dictionary<string, string>> _softwareDetails = null;
 
         public async Task GetSoftwareDetails()
         {
@@ -53,8 +53,8 @@ namespace CardUtility.Diagnostics
         {
             return Task.Run(() =>
             {
-                // The lock keeps concurrent calls from filling the shared static dictionary at the
-                // same time.
+                // The lock keeps concurrent calls from reading the shared static registry keys at
+                // the same time.
                 lock (_gate)
                 {
                     // The 64-bit view goes first, so for a name in both views the 64-bit entry

@@ -20,8 +20,8 @@ namespace CardUtility.Diagnostics.Providers
             List<Dictionary<string, string>> driversList = new List<Dictionary<string, string>>();
             try
             {
-                var moSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_PnPSignedDriver");
-                var searchResults = moSearcher.Get();
+                using (var moSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_PnPSignedDriver"))
+                using (var searchResults = moSearcher.Get())
                 foreach (var mbo in searchResults)
                 {
                     var deviceName = mbo.GetPropertyValue("DeviceName")?.ToString();
@@ -41,12 +41,11 @@ namespace CardUtility.Diagnostics.Providers
                         var manufacturer = mbo.GetPropertyValue("Manufacturer")?.ToString();
                         // The date arrives as a management date string; its first eight characters
                         // are yyyyMMdd, for example "20190315..." becomes 15/03/2019.
-                        driverDateVal = new string(driverDateVal.Take(8).ToArray());
-                        // A missing or malformed date throws, which ends the whole scan, not just
-                        // this device.
-                        var driverDate = DateTime.ParseExact(driverDateVal, "yyyyMMdd", CultureInfo.InvariantCulture);
-                        // Stored as day/month/year text in the current culture's date separator.
-                        var driverDateString = driverDate.ToString("dd/MM/yyyy");
+                        driverDateVal = new string((driverDateVal ?? string.Empty).Take(8).ToArray());
+                        // Stored as day/month/year text in the current culture's date separator; a
+                        // missing or malformed date is stored empty and the scan goes on.
+                        var driverDateString = DateTime.TryParseExact(driverDateVal, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var driverDate)
+                            ? driverDate.ToString("dd/MM/yyyy") : string.Empty;
                         driversValues.Add("deviceName", deviceName);
                         driversValues.Add("deviceClass", deviceType);
                         driversValues.Add("description", description);
