@@ -940,7 +940,7 @@ namespace HSS10CIVProcessor
             if (!(isSupported = base.IsSupportedKeyType(keyType)))
             {
                 // Additional supported key types
-                if ((keyType == PIVKeyType.CIVKeyTypeSlot82) || ((keyType >= PIVKeyType.CIVKeyTypeSlot84) && (keyType <= PIVKeyType.PIVKeyTypeSlot9E)))
+                if ((keyType == PIVKeyType.CIVKeyTypeSlot82) || ((keyType >= PIVKeyType.CIVKeyTypeSlot84) && (keyType <= PIVKeyType.CIVKeyTypeSlot86)))
                 {
                     isSupported = true;
                 }
