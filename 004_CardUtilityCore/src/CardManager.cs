@@ -60,22 +60,29 @@ namespace CardUtility.Core
                         // Keep track of the readers with cards so we don't display them twice to the user.
                         readerIdsWithCards.Add(reader.Name);
 
-                        // Create SmartCard instance
-                        var card = new AgnosticSmartCard(reader.Attributes);
-                        // A card that fails to initialise still appears in the reader list but
-                        // gets no service entry, so it later counts as having no card.
-                        var returnCode = card.Initialize();
+                        // A card that fails to initialise or throws still appears in the reader list
+                        // but gets no service entry, so it later counts as having no card.
+                        try
+                        {
+                            // Create SmartCard instance
+                            var card = new AgnosticSmartCard(reader.Attributes);
+                            var returnCode = card.Initialize();
 
-                        if (returnCode != CommonReturnCode.OK)
-                        {
-                            Logger.Info(string.Format(
-                                "Failed to initialize Agnostic Smart Card instance.  Return code is: {0}", returnCode));
+                            if (returnCode != CommonReturnCode.OK)
+                            {
+                                Logger.Info(string.Format(
+                                    "Failed to initialize Agnostic Smart Card instance.  Return code is: {0}", returnCode));
+                            }
+                            else
+                            {
+                                var cardAdapter = new CardAdapter(card);
+                                var cardService = new CardService(card, cardAdapter);
+                                _cardServices[reader.Attributes.StrDevInstID] = cardService;
+                            }
                         }
-                        else
+                        catch (Exception ex)
                         {
-                            var cardAdapter = new CardAdapter(card);
-                            var cardService = new CardService(card, cardAdapter);
-                            _cardServices[reader.Attributes.StrDevInstID] = cardService;
+                            Logger.Error(ex.Message);
                         }
                     }
                 }
