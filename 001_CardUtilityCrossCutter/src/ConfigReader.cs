@@ -179,7 +179,7 @@ namespace CardUtility.CrossCutter
                     case "system.boolean":
                         // Bools are written as a DWORD 1 or 0, which GetBool reads back as "1" or
                         // "0".
-                        SetRegistryValue(configurationKey.ToString(), (bool)value == true ? 1 : 0, RegistryValueKind.DWord);
+                        SetRegistryValue(configurationKey.ToString(), (bool)value ? 1 : 0, RegistryValueKind.DWord);
                         break;
                     default:
                         Logger.Info("ConfigReader set failed: NotImplemented for data type " + value.GetType().ToString());

@@ -94,7 +94,7 @@ namespace CardUtility.CrossCutter
          /// Gets list of all middlewares.
          /// </summary>
          /// <returns>Response includes List of MiddlewareInfo</returns>
-        Response GetAllMiddlwareDetails();
+        Response GetAllMiddlewareDetails();
 
         
     }

@@ -237,7 +237,7 @@ namespace CardUtility.Core
         /// Refreshes the install flags and DetectedMiddlewares from one detection call. A failed
         /// detection returns early and leaves the previous values untouched.
         /// </summary>
-        public Response GetAllMiddlwareDetails()
+        public Response GetAllMiddlewareDetails()
         {
             Response response = new Response { IsSuccess = true };
 

@@ -114,7 +114,7 @@ namespace CardUtility.Core
         {
             // The response only decides whether a failure is logged. The installed flags are read
             // from the service's properties afterwards, whether or not this call succeeded.
-            var allMiddlewareDetailResponse = _middlewareService.GetAllMiddlwareDetails();
+            var allMiddlewareDetailResponse = _middlewareService.GetAllMiddlewareDetails();
 
             if (!allMiddlewareDetailResponse.IsSuccess)
             {

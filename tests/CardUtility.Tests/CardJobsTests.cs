@@ -221,7 +221,7 @@ namespace CardUtility.Tests
                 .Software("{s10ms-tests}", "Series 10 MS Update", "1.2.3.4");
             var service = NewMiddlewareService();
 
-            Assert.True(service.GetAllMiddlwareDetails().IsSuccess);
+            Assert.True(service.GetAllMiddlewareDetails().IsSuccess);
 
             Assert.True(service.IsGemMiddlewareInstalled);
             Assert.True(service.IsOTMiddlewareInstalled);
@@ -238,12 +238,12 @@ namespace CardUtility.Tests
         {
             _registry.Software("{ot-tests}", "Oberthur Middleware", "5.1.0.295");
             var service = NewMiddlewareService();
-            service.GetAllMiddlwareDetails();
+            service.GetAllMiddlewareDetails();
             Assert.True(service.IsOTMiddlewareInstalled);
             Assert.False(service.IsOTLatestMiddlewareVersion);
 
             _registry.Software("{ot-tests}", "Oberthur Middleware", "5.1.0.296");
-            service.GetAllMiddlwareDetails();
+            service.GetAllMiddlewareDetails();
             Assert.True(service.IsOTLatestMiddlewareVersion);
         }
 
