@@ -40,7 +40,7 @@ namespace CardUtility.UI
 
             _outputControl.AddText("\n");
 
-            if (CentralData.CentralData.DiagnosticsData.RunningSoftware.IsPortSericeRunning)
+            if (CentralData.CentralData.DiagnosticsData.RunningSoftware.IsPortServiceRunning)
             {
                 _outputControl.AddText("NHS Port Service is running.\n");
             }

@@ -39,11 +39,11 @@ namespace CardUtility.Diagnostics
             // GetData's catch and the process scan is skipped.
             if (sc.Status == ServiceControllerStatus.Running)
             {
-                CentralData.CentralData.DiagnosticsData.RunningSoftware.IsPortSericeRunning = true;
+                CentralData.CentralData.DiagnosticsData.RunningSoftware.IsPortServiceRunning = true;
             }
             else
             {
-                CentralData.CentralData.DiagnosticsData.RunningSoftware.IsPortSericeRunning = false;
+                CentralData.CentralData.DiagnosticsData.RunningSoftware.IsPortServiceRunning = false;
             }
 
             var processList = Process.GetProcesses();

@@ -16,10 +16,10 @@ namespace CardUtility.Model.Device
         public string Name => Attributes.CardReaderName;
 
         /// <summary>
-        /// Casts the reader type ID through int into the enum, so a value with no matching member
-        /// still converts without error.
+        /// Casts the reader type ID into the enum, so a value with no matching member still
+        /// converts without error.
         /// </summary>
-        public SCardReaderType CardReaderType => (SCardReaderType)(int)Attributes.CrdRdrTypeID;
+        public SCardReaderType CardReaderType => (SCardReaderType)Attributes.CrdRdrTypeID;
 
         public bool HasCard { get; set; }
 

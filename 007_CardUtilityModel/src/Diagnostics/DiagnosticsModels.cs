@@ -55,7 +55,7 @@ namespace CardUtility.Model.Diagnostics
 
     public class RunningSoftware
     {
-        public bool IsPortSericeRunning { get; set; }
+        public bool IsPortServiceRunning { get; set; }
         public bool IsCMRunning { get; set; }
         public bool IsIARunning { get; set; }
     }
