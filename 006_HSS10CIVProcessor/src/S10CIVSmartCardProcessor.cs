@@ -150,8 +150,7 @@ namespace HSS10CIVProcessor
 
         protected override PIVAPIReturnCode OnUninitializeWrapper(ref PIVAPIWrapper wrapper)
         {
-            // The cast requires the wrapper created by OnInitializeWrapper.
-            return ((wrapper as S10CIVAPIWrapper)).UninitPIVAPILibrary();
+            return wrapper.UninitPIVAPILibrary();
         }
 
         /// <summary>
@@ -955,19 +954,19 @@ namespace HSS10CIVProcessor
             string oid = base.KeyTypeToOID(keyType);
             if (string.IsNullOrWhiteSpace(oid))
             {
-                switch ((CIVKeyType) keyType)
+                switch (keyType)
                 {
                     case CIVKeyType.CIVKeyTypeSlot82:
-                        oid = "1.3.6.1.4.1.54916.7.2.16.2";
+                        oid = S10CIVAPI.OID_X509_SPARE_PIV_AUTHENTICATION;
                         break;
                     case CIVKeyType.CIVKeyTypeSlot84:
-                        oid = "1.3.6.1.4.1.54916.7.2.16.3";
+                        oid = S10CIVAPI.OID_X509_SPARE_DIGITAL_SIGNATURE;
                         break;
                     case CIVKeyType.CIVKeyTypeSlot85:
-                        oid = "1.3.6.1.4.1.54916.7.2.16.4";
+                        oid = S10CIVAPI.OID_X509_SPARE_KEY_MANAGEMENT;
                         break;
                     case CIVKeyType.CIVKeyTypeSlot86:
-                        oid = "1.3.6.1.4.1.54916.7.2.16.5";
+                        oid = S10CIVAPI.OID_X509_SPARE_CARD_AUTHENTICATION;
                         break;
                     default:
                         oid = string.Empty;
@@ -1389,7 +1388,7 @@ namespace HSS10CIVProcessor
                                 // Only the first TLV entry with tag 0x34 is used as the UUID. A
                                 // CHUID without one gives ErrorSerialData.
                                 List<KeyValuePair<byte, byte[]>> asn1UUIDTLVEntry = extractedASN1Entries.FindAll(e => e.Key == 0x34);
-                                if ((asn1UUIDTLVEntry == null) || (asn1UUIDTLVEntry.Count() == 0))
+                                if ((asn1UUIDTLVEntry == null) || (asn1UUIDTLVEntry.Count == 0))
                                     throw new PIVAPIException("couldn't extract serial data", PIVAPIReturnCode.ErrorSerialData);
                                 responseData = asn1UUIDTLVEntry[0].Value;
                                 break;
@@ -1485,7 +1484,7 @@ namespace HSS10CIVProcessor
                         // The reply must echo the two-byte key reference that was requested, so a
                         // status reply for the other PIN is rejected instead of being read as this
                         // one.
-                        if (!cmdResp.Take(2).ToArray().SequenceEqual(keyRef))
+                        if (!cmdResp.Take(2).SequenceEqual(keyRef))
                             throw new PIVAPIException("Request and Response mismatch", PIVAPIReturnCode.ErrorProcessEnded);
 
                         // The parse walks fixed offsets, so the response layout must not shift.
