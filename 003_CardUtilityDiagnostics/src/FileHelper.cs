@@ -10,8 +10,7 @@ namespace CardUtility.Diagnostics
         /// </summary>
         internal static string GetFileVersion(string fileName)
         {
-            string fileVersion = FileVersionInfo.GetVersionInfo(fileName).FileVersion;
-            return fileVersion;
+            return FileVersionInfo.GetVersionInfo(fileName).FileVersion;
         }
     }
 }

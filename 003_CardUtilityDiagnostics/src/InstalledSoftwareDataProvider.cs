@@ -83,34 +83,34 @@ namespace CardUtility.Diagnostics
 
         private void GetSoftwareDetails(RegistryKey subkey)
         {
-            Dictionary<string, string> SoftwareDetailsFile = new Dictionary<string, string>();
+            Dictionary<string, string> details = new Dictionary<string, string>();
             string subkeyDisplayName = (string)subkey.GetValue("DisplayName");
             string installDate = (string)subkey.GetValue("InstallDate");
 
             // Entries without both a display name and an install date are left out.
             if (string.IsNullOrEmpty(subkeyDisplayName) || string.IsNullOrEmpty(installDate))
                 return;
-            SoftwareDetailsFile.Add("InstallDate", installDate);
+            details.Add("InstallDate", installDate);
 
             string subkeyDisplayVersion = (string)subkey.GetValue("DisplayVersion");
-            string subkeyMacBundleVersion = (string)subkey.GetValue("BundleVersion");
+            string subkeyBundleVersion = (string)subkey.GetValue("BundleVersion");
             // Version falls back from DisplayVersion to BundleVersion, then to "unknown".
             if (!string.IsNullOrEmpty(subkeyDisplayVersion))
             {
-                SoftwareDetailsFile.Add("Version", subkeyDisplayVersion);
+                details.Add("Version", subkeyDisplayVersion);
             }
-            else if (!string.IsNullOrEmpty(subkeyMacBundleVersion))
+            else if (!string.IsNullOrEmpty(subkeyBundleVersion))
             {
-                SoftwareDetailsFile.Add("Version", subkeyMacBundleVersion);
+                details.Add("Version", subkeyBundleVersion);
             }
             else
             {
-                SoftwareDetailsFile.Add("Version", "unknown");
+                details.Add("Version", "unknown");
             }
 
             // First entry with a given display name is kept; later duplicates are dropped.
             if (!_softwareDetails.ContainsKey(subkeyDisplayName))
-                _softwareDetails.Add(subkeyDisplayName, SoftwareDetailsFile);
+                _softwareDetails.Add(subkeyDisplayName, details);
         }
 
         private void GetTicketApiVersion()

@@ -19,8 +19,7 @@ namespace CardUtility.Diagnostics
                 {
                     // A missing value yields the empty default, so callers cannot tell a missing
                     // value from an empty one.
-                    var value = regKey.GetValue(valueName, string.Empty).ToString();
-                    return value;
+                    return regKey.GetValue(valueName, string.Empty).ToString();
                 }
                 return string.Empty;
             }

@@ -86,11 +86,11 @@ namespace CardUtility.Diagnostics.Providers
                     {
                         if (valueName == "")
                         {
-                            addToBrowserDetails(browserName, pathOrVersion, true);
+                            AddToBrowserDetails(browserName, pathOrVersion, true);
                         }
                         else
                         {
-                            addToBrowserDetails(browserName, pathOrVersion, false);
+                            AddToBrowserDetails(browserName, pathOrVersion, false);
                         }
                     }
                 }
@@ -116,7 +116,7 @@ namespace CardUtility.Diagnostics.Providers
             }
         }
 
-        private void addToBrowserDetails(string browserName, string pathOrVersion, bool getFileVersion)
+        private void AddToBrowserDetails(string browserName, string pathOrVersion, bool getFileVersion)
         {
             var browserResult = GetBrowserDetails(pathOrVersion, getFileVersion);
 
@@ -192,8 +192,7 @@ namespace CardUtility.Diagnostics.Providers
         {
             try
             {
-                string fileVersion = FileVersionInfo.GetVersionInfo(fileName).FileVersion;
-                return fileVersion;
+                return FileVersionInfo.GetVersionInfo(fileName).FileVersion;
             }
             catch
             {

@@ -25,9 +25,9 @@ namespace CardUtility.Diagnostics.Providers
                 foreach (var mbo in searchResults)
                 {
                     var deviceName = mbo.GetPropertyValue("DeviceName")?.ToString();
-                    var deviceType = mbo.GetPropertyValue("DeviceClass")?.ToString();
+                    var deviceClass = mbo.GetPropertyValue("DeviceClass")?.ToString();
                     // Devices lacking a name or class are skipped; the class test ignores case.
-                    if (!string.IsNullOrEmpty(deviceName) && !string.IsNullOrEmpty(deviceType) && deviceType.ToUpper().Contains("SMARTCARDREADER"))
+                    if (!string.IsNullOrEmpty(deviceName) && !string.IsNullOrEmpty(deviceClass) && deviceClass.ToUpper().Contains("SMARTCARDREADER"))
                     {
                         var driversValues = new Dictionary<string, string>();
                         var driverDateVal = mbo.GetPropertyValue("DriverDate")?.ToString();
@@ -47,7 +47,7 @@ namespace CardUtility.Diagnostics.Providers
                         var driverDateString = DateTime.TryParseExact(driverDateVal, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var driverDate)
                             ? driverDate.ToString("dd/MM/yyyy") : string.Empty;
                         driversValues.Add("deviceName", deviceName);
-                        driversValues.Add("deviceClass", deviceType);
+                        driversValues.Add("deviceClass", deviceClass);
                         driversValues.Add("description", description);
                         driversValues.Add("classGuid", classGuid);
                         driversValues.Add("deviceId", deviceId);
