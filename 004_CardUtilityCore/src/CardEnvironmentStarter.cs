@@ -105,8 +105,7 @@ namespace CardUtility.Core
             }
             #endregion
 
-            // Returns 0, which here stands for success.
-            return 0;
+            return CommonReturnCode.OK;
         }
 
         /// <summary>
@@ -130,8 +129,7 @@ namespace CardUtility.Core
                     var updateApiResponse = _middlewareService.SetActiveProcessor(8, SCardInterfaceProviderType.CT_API);
                     if (!updateApiResponse.IsSuccess)
                     {
-                        string errorActiveApiMessage = "Failed to update the series 8 card processor to middleware.";
-                        Logger.Error(errorActiveApiMessage);
+                        Logger.Error("Failed to update the series 8 card processor to middleware.");
                         return;
                     }
                 }
@@ -140,19 +138,17 @@ namespace CardUtility.Core
             {
                 if (activeProcessor != SCardInterfaceProviderType.SCardInterfaceProviderType_MicrosoftPKCS11)
                 {
-                    var updateApiResponse = (_middlewareService.SetActiveProcessor(8, SCardInterfaceProviderType.SCardInterfaceProviderType_MicrosoftPKCS11));
+                    var updateApiResponse = _middlewareService.SetActiveProcessor(8, SCardInterfaceProviderType.SCardInterfaceProviderType_MicrosoftPKCS11);
                     if (!updateApiResponse.IsSuccess)
                     {
-                        string errorPKCSMessage = "Failed to update the series 8 card processor to P11.";
-                        Logger.Error(errorPKCSMessage);
+                        Logger.Error("Failed to update the series 8 card processor to P11.");
                         return;
                     }
                 }
             }
             else
             {
-                string errorApiMessage = "Old Oberthur middleware installed.";
-                Logger.Error(errorApiMessage);
+                Logger.Error("Old Oberthur middleware installed.");
             }
         }
     }

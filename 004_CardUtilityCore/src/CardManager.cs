@@ -118,8 +118,8 @@ namespace CardUtility.Core
             {
                 foreach (KeyValuePair<string, SCardReaderAttribs> kvp in connectableReaders)
                 {
-                    var card = new CardReader(kvp.Value);
-                    cardReaders.Add(card);
+                    var cardReader = new CardReader(kvp.Value);
+                    cardReaders.Add(cardReader);
                 }
             }
             else if (returnCode == SCardFunctionReturnCodes.NoCardReaderAvailable)
@@ -146,8 +146,8 @@ namespace CardUtility.Core
             {
                 foreach (KeyValuePair<string, SCardReaderAttribs> kvp in connectableReaders)
                 {
-                    var card = new CardReader(kvp.Value);
-                    cardReaders.Add(card);
+                    var cardReader = new CardReader(kvp.Value);
+                    cardReaders.Add(cardReader);
                 }
             }
             else if (returnCode == SCardFunctionReturnCodes.NoCardReaderAvailable)

@@ -238,19 +238,18 @@ namespace CardUtility.Core
 
         public string GetAdvancedCardReaderDetails()
         {
-            string reader = string.Empty;          
+            string readerDetails = string.Empty;
 
             try
             {
-                DumpWinSCardDetailsOptions dumpSCardReaderAttribsOptions = DumpWinSCardDetailsOptions.All;
-                reader = DumpInfo.DumpSCardReaderAttribsToString(Card.AssociatedCardReaderAttributes, dumpSCardReaderAttribsOptions);
+                readerDetails = DumpInfo.DumpSCardReaderAttribsToString(Card.AssociatedCardReaderAttributes, DumpWinSCardDetailsOptions.All);
             }
             catch (Exception ex)
             {
                 Logger.Info($"Exception: GetAdvancedCardReaderDetails method failed.  Error message is: {ex.Message}");
             }
 
-            return reader;
+            return readerDetails;
         }
 
         /// <summary>

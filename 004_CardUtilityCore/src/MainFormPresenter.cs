@@ -58,12 +58,10 @@ namespace CardUtility.Core
         /// </summary>
         public Task InitializeCardApi()
         {
-            var task = Task.Run(() =>
+            return Task.Run(() =>
             {
                 _cardEnvironmentStarter.StartCardEnvironment();
             });
-
-            return task;
         }
 
         /// <summary>
@@ -72,11 +70,10 @@ namespace CardUtility.Core
         /// </summary>
         public async Task<List<CardReader>> GetListOfCardReaders()
         {
-            var result = await Task.Run(() =>
+            return await Task.Run(() =>
             {
                 return _smartCardManager.GetCardReaders();
             });
-            return result;
         }
 
         /// <summary>
@@ -100,33 +97,30 @@ namespace CardUtility.Core
         public Task GetMiddlewareInfo()
         {
             var middlewareInfoDataProvider = new MiddlewareDataProvider();
-            var task = Task.Run(() =>
+            return Task.Run(() =>
             {
                 middlewareInfoDataProvider.GetData();
             });
-            return task;
         }
 
         public Task GetOSInfo()
         {
             IWindowsManagementAdapter windowsManagementAdapter = new WindowsManagementAdapter();
             var osDataProvider = new OSDataProvider(windowsManagementAdapter);
-            var task = Task.Run(() =>
+            return Task.Run(() =>
             {
                 osDataProvider.GetData();
             });
-            return task;
         }
 
         public Task GetBrowserInfo()
         {
             IRegistryAdapter registryAdapter = new RegistryAdapter();
             var browserDataProvider = new BrowserDataProvider(registryAdapter);
-            var task = Task.Run(() =>
+            return Task.Run(() =>
             {
                 browserDataProvider.GetData();
             });
-            return task;
         }
 
         public Task GetSessionInfo()
@@ -134,11 +128,10 @@ namespace CardUtility.Core
             IWindowsManagementAdapter windowsManagementAdapter = new WindowsManagementAdapter();
             IUser32 user32Adapter = new User32Adapter();
             var sessionTypeDataProvider = new SessionTypeDataProvider(windowsManagementAdapter, user32Adapter);
-            var task = Task.Run(() =>
+            return Task.Run(() =>
             {
                 sessionTypeDataProvider.GetData();
             });
-            return task;
         }
 
         /// <summary>
@@ -155,11 +148,10 @@ namespace CardUtility.Core
         public Task GetRunningSoftwareInfo()
         {
             var runningSoftwareDataProvider = new RunningSoftwareDataProvider();
-            var task = Task.Run(() =>
+            return Task.Run(() =>
             {
                 runningSoftwareDataProvider.GetData();
             });
-            return task;
         }
 
         /// <summary>
@@ -171,11 +163,10 @@ namespace CardUtility.Core
             IRegistryAdapter registryAdapter = new RegistryAdapter();
             IWindowsManagementAdapter windowsManagementAdapter = new WindowsManagementAdapter();
             var registryDataProvider = new RegistryDataProvider(registryAdapter, windowsManagementAdapter);
-            var result = await Task.Run(() =>
+            return await Task.Run(() =>
             {
                 return registryDataProvider.GetNHSIAData();
             });
-            return result;
         }
 
         public async Task<Dictionary<string, Dictionary<string, string>>> GetSRARegistryInfo()
@@ -183,11 +174,10 @@ namespace CardUtility.Core
             IRegistryAdapter registryAdapter = new RegistryAdapter();
             IWindowsManagementAdapter windowsManagementAdapter = new WindowsManagementAdapter();
             var registryDataProvider = new RegistryDataProvider(registryAdapter, windowsManagementAdapter);
-            var result = await Task.Run(() =>
+            return await Task.Run(() =>
             {
                 return registryDataProvider.GetSRAData();
             });
-            return result;
         }
 
         public async Task<Dictionary<string, Dictionary<string, string>>> GetCMRegistryInfo()
@@ -195,11 +185,10 @@ namespace CardUtility.Core
             IRegistryAdapter registryAdapter = new RegistryAdapter();
             IWindowsManagementAdapter windowsManagementAdapter = new WindowsManagementAdapter();
             var registryDataProvider = new RegistryDataProvider(registryAdapter, windowsManagementAdapter);
-            var result = await Task.Run(() =>
+            return await Task.Run(() =>
             {
                 return registryDataProvider.GetCMData();
             });
-            return result;
         }
 
         public async Task<Dictionary<string, Dictionary<string, string>>> GetSCardCryptoApiInfo()
@@ -207,11 +196,10 @@ namespace CardUtility.Core
             IRegistryAdapter registryAdapter = new RegistryAdapter();
             IWindowsManagementAdapter windowsManagementAdapter = new WindowsManagementAdapter();
             var registryDataProvider = new RegistryDataProvider(registryAdapter, windowsManagementAdapter);
-            var result = await Task.Run(() =>
+            return await Task.Run(() =>
             {
                 return registryDataProvider.GetSCardCryptoApiData();
             });
-            return result;
         }
 
         public async Task<Dictionary<string, Dictionary<string, string>>> GetOTCalaisRegistryInfo()
@@ -219,11 +207,10 @@ namespace CardUtility.Core
             IRegistryAdapter registryAdapter = new RegistryAdapter();
             IWindowsManagementAdapter windowsManagementAdapter = new WindowsManagementAdapter();
             var registryDataProvider = new RegistryDataProvider(registryAdapter, windowsManagementAdapter);
-            var result = await Task.Run(() =>
+            return await Task.Run(() =>
             {
                 return registryDataProvider.GetOTCalaisRegistryData();
             });
-            return result;
         }
 
         /// <summary>
@@ -235,21 +222,19 @@ namespace CardUtility.Core
             IRegistryAdapter registryAdapter = new RegistryAdapter();
             IWindowsManagementAdapter windowsManagementAdapter = new WindowsManagementAdapter();
             var registryDataProvider = new RegistryDataProvider(registryAdapter, windowsManagementAdapter);
-            var task = Task.Run(() =>
+            return Task.Run(() =>
             {
                 registryDataProvider.GetCardPrinterRegistryData();
             });
-            return task;
         }
 
         public async Task<List<Dictionary<string, string>>> GetDriverInfo()
         {
             var driverDataProvider = new DriverDataProvider();
-            var result = await Task.Run(() =>
+            return await Task.Run(() =>
             {
                 return driverDataProvider.GetData();
             });
-            return result;
         }
 
         /// <summary>

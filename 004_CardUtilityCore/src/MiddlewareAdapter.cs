@@ -19,7 +19,7 @@ namespace CardUtility.Core
 
         #region Private data Members
         
-        private CMSPlatformMethods.CMSPlatform _cmsPlatformDll;
+        private CMSPlatformMethods.CMSPlatform _cmsPlatform;
         private string _logPath;
         
         #endregion
@@ -27,12 +27,12 @@ namespace CardUtility.Core
         public MiddlewareAdapter()
         {
             // All instances of this adapter share the same platform object.
-            _cmsPlatformDll = CMSPlatformMethods.CMSPlatform.GetInstance;
+            _cmsPlatform = CMSPlatformMethods.CMSPlatform.GetInstance;
 
             // The platform log is written next to the application log, in the parent folder of
             // Log.LogPath.
-            DirectoryInfo directoryOhLog = Directory.GetParent(Log.LogPath);
-            _logPath = directoryOhLog.FullName + "\\" + "Platform.log";
+            DirectoryInfo directoryOfLog = Directory.GetParent(Log.LogPath);
+            _logPath = directoryOfLog.FullName + "\\" + "Platform.log";
         }
 
         #region Public Methods
@@ -47,19 +47,19 @@ namespace CardUtility.Core
         {
             CommonReturnCode commonReturnCode = CommonReturnCode.S_OK;
             DataResponse<string> dr = new DataResponse<string> { IsSuccess = true };
-            string JSONOut = string.Empty;
+            string jsonOut = string.Empty;
 
             // get OT middleware info, if present
-            commonReturnCode = _cmsPlatformDll.OberthurMiddlewareDetection(out JSONOut, _logPath);
+            commonReturnCode = _cmsPlatform.OberthurMiddlewareDetection(out jsonOut, _logPath);
             if (commonReturnCode == CommonReturnCode.S_FALSE)
             {
-                Logger.Info("OT Middleware is not on the machine.  JSON returned is:\n" + JSONOut);
-                dr.Data = JSONOut;
+                Logger.Info("OT Middleware is not on the machine.  JSON returned is:\n" + jsonOut);
+                dr.Data = jsonOut;
             }
             else if (commonReturnCode == CommonReturnCode.S_OK)
             {
-                Logger.Info("OT Middleware Detection JSON returned is:\n" + JSONOut);
-                dr.Data = JSONOut;
+                Logger.Info("OT Middleware Detection JSON returned is:\n" + jsonOut);
+                dr.Data = jsonOut;
             }
             else
             {
@@ -132,7 +132,7 @@ namespace CardUtility.Core
 
             CommonReturnCode ret = CommonReturnCode.S_OK;
             ATRMode atrMode;
-            ret = _cmsPlatformDll.GetATRMiddlewareDetection(out atrMode, null);
+            ret = _cmsPlatform.GetATRMiddlewareDetection(out atrMode, null);
 
             if (ret == CommonReturnCode.S_OK)
             {
@@ -154,10 +154,10 @@ namespace CardUtility.Core
 
             // Removed before it is added, so the shared platform instance holds the handler once
             // however often this is called.
-            _cmsPlatformDll.OnATRModeChanged -= OnATRModeChanged;
-            _cmsPlatformDll.OnATRModeChanged += OnATRModeChanged;
+            _cmsPlatform.OnATRModeChanged -= OnATRModeChanged;
+            _cmsPlatform.OnATRModeChanged += OnATRModeChanged;
 
-            CommonReturnCode ret = _cmsPlatformDll.SetATRMiddlewareDetection(series8MiddlewareType.ToApiSeries8MiddlewareType(), null);
+            CommonReturnCode ret = _cmsPlatform.SetATRMiddlewareDetection(series8MiddlewareType.ToApiSeries8MiddlewareType(), null);
             // Active smart cards are refreshed whether or not the switch succeeded.
             SmartCardConfig.RaiseUpdateActiveSmartCards();
 
@@ -188,7 +188,7 @@ namespace CardUtility.Core
             // series 8 enrollment mode
             CommonReturnCode ret = CommonReturnCode.S_OK;
             CMSPlatformMethods.PlatformEnrollmentMode enrollmentMode;
-            ret = _cmsPlatformDll.GetEnrollmentMode(out enrollmentMode, null);
+            ret = _cmsPlatform.GetEnrollmentMode(out enrollmentMode, null);
 
             if (ret == CommonReturnCode.S_OK)
             {
@@ -211,7 +211,7 @@ namespace CardUtility.Core
             Response response = new Response { IsSuccess = true };
 
             CommonReturnCode ret = CommonReturnCode.S_OK;
-            ret = _cmsPlatformDll.SwitchEnrollmentMode(series8EnrollmentMode.ToApiSeries8AppletType(), null);
+            ret = _cmsPlatform.SwitchEnrollmentMode(series8EnrollmentMode.ToApiSeries8AppletType(), null);
 
             if (ret == CommonReturnCode.S_OK)
             {
@@ -237,7 +237,7 @@ namespace CardUtility.Core
             CMSPlatformMethods.DetectedMiddlewares dm = null;
 
             // The output is passed on as-is on success, so callers must allow for a null Data.
-            commonReturnCode = _cmsPlatformDll.SupportedMiddlewareDetection(out dm, null);
+            commonReturnCode = _cmsPlatform.SupportedMiddlewareDetection(out dm, null);
             if (commonReturnCode == CommonReturnCode.S_OK)
             {
                 Logger.Info("SupportedMiddlewareDetection success.");

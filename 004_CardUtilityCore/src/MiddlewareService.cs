@@ -231,7 +231,7 @@ namespace CardUtility.Core
             MiddlewareInfoUpdated?.Invoke(this, e);
         }
 
-        #region Get Middware Info
+        #region Get Middleware Info
 
         /// <summary>
         /// Refreshes the install flags and DetectedMiddlewares from one detection call. A failed
@@ -243,48 +243,48 @@ namespace CardUtility.Core
 
             try
             {
-                DataResponse<CMSPlatformMethods.DetectedMiddlewares> middlewaresDetails = _middlewareAdapter.GetAllMiddlewareDetails();
+                DataResponse<CMSPlatformMethods.DetectedMiddlewares> middlewaresResponse = _middlewareAdapter.GetAllMiddlewareDetails();
 
-                if (!middlewaresDetails.IsSuccess)
+                if (!middlewaresResponse.IsSuccess)
                 {
                     response.IsSuccess = false;
                     return response;
                 }
 
-                Dictionary<string, CMSPlatformMethods.MiddlewareDetails> dict_MiddlewareDetails =
-                    middlewaresDetails?.Data?.Middlewares;
+                Dictionary<string, CMSPlatformMethods.MiddlewareDetails> middlewareDetails =
+                    middlewaresResponse?.Data?.Middlewares;
 
                 // Runs before any flag is parsed, so the diagnostic dictionary is refreshed even
                 // if a later parse throws.
-                SetMiddlewareDiagnosticInfo(dict_MiddlewareDetails);
+                SetMiddlewareDiagnosticInfo(middlewareDetails);
 
                 // A missing key counts as not installed. A Detected value other than "true" or
                 // "false" makes bool.Parse throw, and the catch then marks the whole call as
                 // failed.
-                IsGemMiddlewareInstalled = dict_MiddlewareDetails.ContainsKey("GemaltoMiddleware")
-                ? bool.Parse(dict_MiddlewareDetails["GemaltoMiddleware"].Detected)
+                IsGemMiddlewareInstalled = middlewareDetails.ContainsKey("GemaltoMiddleware")
+                ? bool.Parse(middlewareDetails["GemaltoMiddleware"].Detected)
                 : false;
 
-                var s09Installed = dict_MiddlewareDetails.ContainsKey("Idemia09Middleware")
-                ? bool.Parse(dict_MiddlewareDetails["Idemia09Middleware"].Detected)
+                var s09Installed = middlewareDetails.ContainsKey("Idemia09Middleware")
+                ? bool.Parse(middlewareDetails["Idemia09Middleware"].Detected)
                 : false;
-                var idemia09MSSinstalled = dict_MiddlewareDetails.ContainsKey("Idemia09MSUpdate")
-                ? bool.Parse(dict_MiddlewareDetails["Idemia09MSUpdate"].Detected)
+                var s09MSInstalled = middlewareDetails.ContainsKey("Idemia09MSUpdate")
+                ? bool.Parse(middlewareDetails["Idemia09MSUpdate"].Detected)
                 : false;
                 // Series 9 counts as installed if either the base middleware or the MS update
                 // package is detected.
-                IsS09PIVCIVMiddlewareInstalled = s09Installed || idemia09MSSinstalled;
+                IsS09PIVCIVMiddlewareInstalled = s09Installed || s09MSInstalled;
 
-                var s10Installed = dict_MiddlewareDetails.ContainsKey("Idemia10Middleware")
-                ? bool.Parse(dict_MiddlewareDetails["Idemia10Middleware"].Detected)
+                var s10Installed = middlewareDetails.ContainsKey("Idemia10Middleware")
+                ? bool.Parse(middlewareDetails["Idemia10Middleware"].Detected)
                 : false;
-                var idemia10MSSInstalled = dict_MiddlewareDetails.ContainsKey("Idemia10MSUpdate")
-                ? bool.Parse(dict_MiddlewareDetails["Idemia10MSUpdate"].Detected)
+                var s10MSInstalled = middlewareDetails.ContainsKey("Idemia10MSUpdate")
+                ? bool.Parse(middlewareDetails["Idemia10MSUpdate"].Detected)
                 : false;
-                IsS10PIVCIVMiddlewareInstalled = s10Installed || idemia10MSSInstalled;
+                IsS10PIVCIVMiddlewareInstalled = s10Installed || s10MSInstalled;
 
-                IsOTMiddlewareInstalled = dict_MiddlewareDetails.ContainsKey("OTMiddleware")
-                ? bool.Parse(dict_MiddlewareDetails["OTMiddleware"].Detected)
+                IsOTMiddlewareInstalled = middlewareDetails.ContainsKey("OTMiddleware")
+                ? bool.Parse(middlewareDetails["OTMiddleware"].Detected)
                 : false;
 
                 // When OT is absent, IsOTLatestMiddlewareVersion keeps whatever value it had
@@ -296,7 +296,7 @@ namespace CardUtility.Core
 
                 // Build numbers 296 and above count as latest; 295 itself does not. A non-numeric
                 // BuildNo throws into the catch.
-                if (int.Parse(dict_MiddlewareDetails["OTMiddleware"].BuildNo) > 295)
+                if (int.Parse(middlewareDetails["OTMiddleware"].BuildNo) > 295)
                 {
                     IsOTLatestMiddlewareVersion = true;
                 }
@@ -319,11 +319,11 @@ namespace CardUtility.Core
         /// property names carry across. The property is replaced in one assignment rather than
         /// filled in place.
         /// </summary>
-        private void SetMiddlewareDiagnosticInfo(Dictionary<string, CMSPlatformMethods.MiddlewareDetails> dict_MiddlewareDetails)
+        private void SetMiddlewareDiagnosticInfo(Dictionary<string, CMSPlatformMethods.MiddlewareDetails> middlewareDetails)
         {
             Dictionary<string, MiddlewareInfo> newDictionary = new Dictionary<string, MiddlewareInfo>();
 
-            foreach (var middleware in dict_MiddlewareDetails)
+            foreach (var middleware in middlewareDetails)
             {
                 MiddlewareInfo middlewareInfo = JsonConvert.DeserializeObject<MiddlewareInfo>(JsonConvert.SerializeObject(middleware.Value));
 

@@ -85,15 +85,15 @@ namespace CardUtility.Core
 
         private void GetSeries8ActiveMiddleware()
         {
-            var series8activeMiddlewareResponse = _middlewareService.GetSeries8ActiveMiddleware();
+            var series8ActiveMiddlewareResponse = _middlewareService.GetSeries8ActiveMiddleware();
 
-            if (!series8activeMiddlewareResponse.IsSuccess)
+            if (!series8ActiveMiddlewareResponse.IsSuccess)
             {
                 Logger.Error("Failed to find active middleware for series 8 card.");
             }
 
             // Stored even on failure, so the value is whatever Data holds in the failed response.
-            CentralData.CentralData.PlatformData.Series8ActiveMiddleware = series8activeMiddlewareResponse.Data;
+            CentralData.CentralData.PlatformData.Series8ActiveMiddleware = series8ActiveMiddlewareResponse.Data;
         }
 
         private void GetSeries8EnrollmentMode()
