@@ -9,7 +9,7 @@ namespace CardUtility.UI
         private Panel pnl_CertInfo;
         private LinkLabel lnk_Back;
         private Label lbl_KeyContainerName;
-        private Label label24;
+        private Label lbl_KeyContainerNameText;
         private TabControl tab_Certificate;
         private TabPage tab_Summary;
         private Panel pnl_Summary;
@@ -40,7 +40,7 @@ namespace CardUtility.UI
             this.pnl_CertInfo = new System.Windows.Forms.Panel();
             this.lnk_Back = new System.Windows.Forms.LinkLabel();
             this.lbl_KeyContainerName = new System.Windows.Forms.Label();
-            this.label24 = new System.Windows.Forms.Label();
+            this.lbl_KeyContainerNameText = new System.Windows.Forms.Label();
             this.tab_Certificate = new System.Windows.Forms.TabControl();
             this.tab_Summary = new System.Windows.Forms.TabPage();
             this.pnl_Summary = new System.Windows.Forms.Panel();
@@ -70,7 +70,7 @@ namespace CardUtility.UI
             this.pnl_CertInfo.BackColor = System.Drawing.Color.White;
             this.pnl_CertInfo.Controls.Add(this.lnk_Back);
             this.pnl_CertInfo.Controls.Add(this.lbl_KeyContainerName);
-            this.pnl_CertInfo.Controls.Add(this.label24);
+            this.pnl_CertInfo.Controls.Add(this.lbl_KeyContainerNameText);
             this.pnl_CertInfo.Controls.Add(this.tab_Certificate);
             this.pnl_CertInfo.Location = new System.Drawing.Point(15, 24);
             this.pnl_CertInfo.Name = "pnl_CertInfo";
@@ -99,14 +99,14 @@ namespace CardUtility.UI
             this.lbl_KeyContainerName.TabIndex = 7;
             this.lbl_KeyContainerName.Text = "Key Container Name ";
             // 
-            // label24
+            // lbl_KeyContainerNameText
             // 
-            this.label24.AutoSize = true;
-            this.label24.Location = new System.Drawing.Point(12, 9);
-            this.label24.Name = "label24";
-            this.label24.Size = new System.Drawing.Size(171, 16);
-            this.label24.TabIndex = 6;
-            this.label24.Text = "Certificate in Key Container: ";
+            this.lbl_KeyContainerNameText.AutoSize = true;
+            this.lbl_KeyContainerNameText.Location = new System.Drawing.Point(12, 9);
+            this.lbl_KeyContainerNameText.Name = "lbl_KeyContainerNameText";
+            this.lbl_KeyContainerNameText.Size = new System.Drawing.Size(171, 16);
+            this.lbl_KeyContainerNameText.TabIndex = 6;
+            this.lbl_KeyContainerNameText.Text = "Certificate in Key Container: ";
             // 
             // tab_Certificate
             // 

@@ -177,7 +177,7 @@ namespace CardUtility.Tests
                 Wait.Until(() => ui.SelectedTab() == "tab_Documentation", "the documentation tab is open");
                 Assert.Contains("Diagnostic Check", ui.Text("rtb_Documentation"));
 
-                ui.ClickMenu("aboutToolStripMenuItem", "aboutToolStripMenuItem1");
+                ui.ClickMenu("helpToolStripMenuItem", "aboutToolStripMenuItem");
                 Wait.Until(() => ui.OpenForms().Contains("About"), "the About box is open");
                 Assert.StartsWith("Version ", ui.FormText("About", "lbl_Version"));
                 ui.ClickOnForm("About", "btn_Close");
