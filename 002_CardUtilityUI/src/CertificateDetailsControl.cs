@@ -55,11 +55,11 @@ namespace CardUtility.UI
             // CertDataName and CertDataValue. Renaming either one leaves that column empty.
             var source = certData.Details.Select(entry => new { CertDataName = entry.Key, CertDataValue = entry.Value }).ToList();
 
-            var bindingList = new BindingSource();
-            bindingList.DataSource = source;
-            dgv_Summary.DataSource = bindingList;
+            var bindingSource = new BindingSource();
+            bindingSource.DataSource = source;
+            dgv_Summary.DataSource = bindingSource;
 
-            bindingList.ResetBindings(false);
+            bindingSource.ResetBindings(false);
             // Mono does not apply the grid's AllCells sizing to data bound after it is shown.
             dgv_Summary.AutoResizeColumn(CertDataName.Index, DataGridViewAutoSizeColumnMode.AllCells);
 

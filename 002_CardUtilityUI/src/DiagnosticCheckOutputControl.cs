@@ -41,10 +41,10 @@ namespace CardUtility.UI
 
         private void saveDiagnosticOutput_FileOk(object sender, CancelEventArgs e)
         {
-            string fName = saveDiagnosticOutput.FileName;
+            string fileName = saveDiagnosticOutput.FileName;
             // Runs only after the user confirms a name, so cancelling the dialog writes nothing.
             // PlainText drops any rich-text formatting.
-            rtb_DiagnosticOutput.SaveFile(fName, RichTextBoxStreamType.PlainText);
+            rtb_DiagnosticOutput.SaveFile(fileName, RichTextBoxStreamType.PlainText);
         }
 
         private void rtb_DiagnosticOutput_LinkClicked(object sender, LinkClickedEventArgs e)

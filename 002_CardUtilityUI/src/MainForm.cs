@@ -94,7 +94,7 @@ namespace CardUtility.UI
             // both UI calls have run.
             set
             {
-                if (value == true)
+                if (value)
                 {
                     DisableAllTabsExceptCardTab();
                     CardDetailsControl.SetCardActiveInUI();

@@ -48,16 +48,16 @@ namespace CardUtility.UI
             // The checks run in order and the first match wins, so a more specific rule must come
             // before a broader one on the same VID. The VID_0A5C and VID_058F rules match any
             // product of those vendors.
-            foreach (Dictionary<string, string> devices in driverList)
+            foreach (Dictionary<string, string> device in driverList)
             {
-                var manufacturer = devices["manufacturer"];
-                var deviceName = devices["deviceName"];
-                var hardwareId = devices["hardwareId"];
-                var driverProviderName = devices["driverProviderName"];
-                var driverVersion = devices["driverVersion"];
-                var driverDate = devices["driverDate"];
-                var description = devices["description"];
-                var deviceId = devices["deviceId"];
+                var manufacturer = device["manufacturer"];
+                var deviceName = device["deviceName"];
+                var hardwareId = device["hardwareId"];
+                var driverProviderName = device["driverProviderName"];
+                var driverVersion = device["driverVersion"];
+                var driverDate = device["driverDate"];
+                var description = device["description"];
+                var deviceId = device["deviceId"];
 
                 _outputControl.AddText("Manufacturer: " + manufacturer + "\n");
                 _outputControl.AddText("Device name: " + deviceName + "\n");
@@ -80,7 +80,7 @@ namespace CardUtility.UI
                 }
                 else if (hardwareId.Contains("VID_076B") && hardwareId.Contains("PID_3021"))
                 {
-                    Hid_Omnikey_3x21_Phillipines(driverProviderName, driverVersion, driverDate);
+                    Hid_Omnikey_3x21_Philippines(driverProviderName, driverVersion, driverDate);
                 }
                 else if (hardwareId.Contains("VID_076B") && hardwareId.Contains("PID_3031"))
                 {
@@ -167,7 +167,7 @@ namespace CardUtility.UI
         /// Needs an exact match on provider, version and date. The date string is compared as text,
         /// so the same date in another format, such as a different locale's order, fails the check.
         /// </summary>
-        private void Hid_Omnikey_3x21_Phillipines(string driverProviderName, string driverVersion, string driverDate)
+        private void Hid_Omnikey_3x21_Philippines(string driverProviderName, string driverVersion, string driverDate)
         {
 
             _outputControl.AddText("NHS Supported Card Reader\n");

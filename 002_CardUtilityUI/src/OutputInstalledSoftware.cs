@@ -63,19 +63,19 @@ namespace CardUtility.UI
                 // Each matched entry is expected to hold "InstallDate" and "Version" keys. If
                 // either key is missing, the indexer throws.
                 var formattedInstallDate = Utility.FormatInstallDate(installData["InstallDate"]);
-                var verionNumber = installData["Version"];
+                var versionNumber = installData["Version"];
                 int majorVersion;
                 // Only the first character of the version is read as the major version. So "3.2"
                 // and "30.1" both give 3, and a version such as "10.0" gives 1. An empty version
                 // string makes Substring throw.
-                if (int.TryParse(verionNumber.Substring(0, 1), out majorVersion) && majorVersion >= 3)
+                if (int.TryParse(versionNumber.Substring(0, 1), out majorVersion) && majorVersion >= 3)
                 {
                     _outputControl.AddText("CIS2 Identity Agent is installed.\n");
                     _diagnosticSummary.Add("CIS2 Identity Agent is installed\n");
                 }
 
                 _outputControl.AddText("NHS Credential Management is installed.\n");
-                _outputControl.AddText($"Version is {verionNumber}.\n");
+                _outputControl.AddText($"Version is {versionNumber}.\n");
                 _outputControl.AddText($"Installed date is {formattedInstallDate}.\n");
             }
             else
@@ -113,10 +113,10 @@ namespace CardUtility.UI
         private void IA_Installed()
         {
             var installedSoftware = CentralData.CentralData.DiagnosticsData.InstalledSoftware;
-            var matcheddKvpsWithSpaces = installedSoftware.Where(kvp => kvp.Key.Contains("Identity Agent"));
+            var matchedKvpsWithSpaces = installedSoftware.Where(kvp => kvp.Key.Contains("Identity Agent"));
             var matchedKvpsWithoutSpaces =  installedSoftware.Where(kvp => kvp.Key.Contains("IdentityAgent"));
 
-            var matchedKvps = matcheddKvpsWithSpaces.Concat(matchedKvpsWithoutSpaces);
+            var matchedKvps = matchedKvpsWithSpaces.Concat(matchedKvpsWithoutSpaces);
             // Count() and the foreach each run the LINQ query over the dictionary again. The
             // result is the same both times because nothing changes the dictionary in between.
             if (matchedKvps.Count() == 0)
@@ -206,8 +206,8 @@ namespace CardUtility.UI
             var installedSoftware = CentralData.CentralData.DiagnosticsData.InstalledSoftware;           
             _outputControl.AddText("=============================================================================\n");
             _outputControl.AddText("Isosec\n\n");
-            var matchedKvpsWithoutSpaces = installedSoftware.Where(kvp => kvp.Key.Contains("Isosec"));
-            if (matchedKvpsWithoutSpaces.Count() == 0)
+            var matchedKvps = installedSoftware.Where(kvp => kvp.Key.Contains("Isosec"));
+            if (matchedKvps.Count() == 0)
             {
                 _outputControl.AddText("No Isosec products were detected.\n");
             }
@@ -215,7 +215,7 @@ namespace CardUtility.UI
             {
                 _diagnosticSummary.Add("Isosec products are installed.\n");
             }
-            foreach (var kvp in matchedKvpsWithoutSpaces)
+            foreach (var kvp in matchedKvps)
             {
                 var installationName = kvp.Key;
                 var formattedInstallDate = Utility.FormatInstallDate(kvp.Value["InstallDate"]);
@@ -236,8 +236,8 @@ namespace CardUtility.UI
             var installedSoftware = CentralData.CentralData.DiagnosticsData.InstalledSoftware;
             _outputControl.AddText("=============================================================================\n");
             _outputControl.AddText("Imprivata\n\n");
-            var matchedKvpsWithoutSpaces = installedSoftware.Where(kvp => kvp.Key.Contains("Imprivata"));
-            if (matchedKvpsWithoutSpaces.Count() == 0)
+            var matchedKvps = installedSoftware.Where(kvp => kvp.Key.Contains("Imprivata"));
+            if (matchedKvps.Count() == 0)
             {
                 _outputControl.AddText("No Imprivata products were detected.\n");
             }
@@ -245,7 +245,7 @@ namespace CardUtility.UI
             {
                 _diagnosticSummary.Add("Imprivata products are installed.\n");
             }
-            foreach (var kvp in matchedKvpsWithoutSpaces)
+            foreach (var kvp in matchedKvps)
             {
                 var installationName = kvp.Key;
                 var formattedInstallDate = Utility.FormatInstallDate(kvp.Value["InstallDate"]);

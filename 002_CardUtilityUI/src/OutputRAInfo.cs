@@ -38,9 +38,10 @@ namespace CardUtility.UI
             await _presenter.GetCardPrinterRegistryInfo();
 
             bool isRA = CentralData.CentralData.DiagnosticsData.IsRA;
-            // An unparseable value sets workOut to false. TryParse then leaves
-            // isBrokenSpringCheckOn false, so it must only be read after workOut is checked.
-            bool workOut = bool.TryParse(CentralData.CentralData.DiagnosticsData.BrokenSpringCheckInfo, out bool isBrokenSpringCheckOn);
+            // An unparseable value sets hasBrokenSpringCheckInfo to false. TryParse then leaves
+            // isBrokenSpringCheckOn false, so it must only be read after hasBrokenSpringCheckInfo
+            // is checked.
+            bool hasBrokenSpringCheckInfo = bool.TryParse(CentralData.CentralData.DiagnosticsData.BrokenSpringCheckInfo, out bool isBrokenSpringCheckOn);
 
 
             if (isRA)
@@ -48,7 +49,7 @@ namespace CardUtility.UI
                 _outputControl.AddText("This appears to be configured as an RA workstation\n");
                 _diagnosticSummary.Add("This appears to be configured as an RA workstation\n");
 
-                if (workOut == false)
+                if (!hasBrokenSpringCheckInfo)
                 {
                     _outputControl.AddText("Can't get IA card removal check info.\n");
 
@@ -78,7 +79,7 @@ namespace CardUtility.UI
 
 
                 // A missing value counts as an error only on an RA workstation.
-                if (workOut == false)
+                if (!hasBrokenSpringCheckInfo)
                 {
                     _outputControl.AddText("Can't get IA card removal check info, which is probably correct as it shouldn't be set for a non RA workstation.\n");
                     _outputControl.AddText("\n");

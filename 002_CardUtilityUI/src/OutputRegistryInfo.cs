@@ -85,9 +85,9 @@ namespace CardUtility.UI
             _outputControl.AddText("=============================================================================\n");
             _outputControl.AddText("NHS Credential Management Registry Information\n");
 
-            var crMRegistryInfo = await _presenter.GetCMRegistryInfo();
+            var cmRegistryInfo = await _presenter.GetCMRegistryInfo();
 
-            foreach (var item in crMRegistryInfo)
+            foreach (var item in cmRegistryInfo)
             {
                 _outputControl.AddText("Registry values under: " + item.Key + ":\n");
                 foreach (var keyPair in item.Value)
@@ -122,7 +122,7 @@ namespace CardUtility.UI
         /// </summary>
         private async Task SCardCryptoApiRegistryInfo()
         {
-            string sCardCryptoApi_TrustedCertificateIssuers = string.Empty;
+            string sCardCryptoApiTrustedCertificateIssuers = string.Empty;
 
             _outputControl.AddText("=============================================================================\n");
             _outputControl.AddText("SCardCryptoApi Registry Information\n");
@@ -137,7 +137,7 @@ namespace CardUtility.UI
                     _outputControl.AddText(keyPair.Key + " " + keyPair.Value + "\n");
                     if (keyPair.Key == "TrustedCertificateIssuers")
                     {
-                        sCardCryptoApi_TrustedCertificateIssuers = keyPair.Value;
+                        sCardCryptoApiTrustedCertificateIssuers = keyPair.Value;
                     }
                 }
                 _outputControl.AddText("\n");
@@ -147,15 +147,14 @@ namespace CardUtility.UI
             // one, nothing is reported.
             if (CentralData.CentralData.DiagnosticsData.TrustedCertificateIssuers != "default")
             {
-                if (sCardCryptoApi_TrustedCertificateIssuers == string.Empty)
+                if (sCardCryptoApiTrustedCertificateIssuers == string.Empty)
                 {
                     _outputControl.AddText("TrustedCertificateIssuers is set in IA registry, but not in SCardCryptoApi registry area. ");
                     _outputControl.AddText("Whether or not this is a problem depends on the use of certain applications that do prescription signing.\n");
-                    string errorString = "TrustedCertificateIssuers is set in IA registry, but not in SCardCryptoApi registry area. Whether or not this is a problem depends on the use of certain applications that do prescription signing.\n";
-                    _errorsToUser.Add(errorString);
+                    _errorsToUser.Add("TrustedCertificateIssuers is set in IA registry, but not in SCardCryptoApi registry area. Whether or not this is a problem depends on the use of certain applications that do prescription signing.\n");
                     _outputControl.AddText("\n");
                 }
-                else if (sCardCryptoApi_TrustedCertificateIssuers != CentralData.CentralData.DiagnosticsData.TrustedCertificateIssuers)
+                else if (sCardCryptoApiTrustedCertificateIssuers != CentralData.CentralData.DiagnosticsData.TrustedCertificateIssuers)
                 {
                     _outputControl.AddText("TrustedCertificateIssuers is set in IA registry, but does not match what is set in SCardCryptoApi area in the registry.\n");
                     _errorsToUser.Add("TrustedCertificateIssuers is set in IA registry, but does not match what is set in SCardCryptoApi area in the registry.\n");

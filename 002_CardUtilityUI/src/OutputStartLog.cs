@@ -34,7 +34,7 @@ namespace CardUtility.UI
         {
             DateTime localDate = DateTime.Now;
             // Day comes before month in this fixed format, for example 05/03/2024 14:07:09.
-            string formatedDate = String.Format("{0:dd/MM/yyyy HH:mm:ss}", localDate);
+            string formattedDate = String.Format("{0:dd/MM/yyyy HH:mm:ss}", localDate);
 
             // Reads the version of the entry executable, not of this library.
             var version = Assembly.GetEntryAssembly().GetName().Version.ToString();
@@ -42,7 +42,7 @@ namespace CardUtility.UI
 
             _outputControl.AddText("=============================================================================\n");
             _outputControl.AddText("Log Started\n");
-            _outputControl.AddText("Report generation date and time is: " + formatedDate + "\n");
+            _outputControl.AddText("Report generation date and time is: " + formattedDate + "\n");
             _outputControl.AddText("Diagnostic Tool Version: " + version + "\n");
 
             _outputControl.AddText("\n");

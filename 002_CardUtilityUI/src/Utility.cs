@@ -20,7 +20,7 @@ namespace CardUtility.UI
         /// </summary>
         public static void SetupLogging()
         {
-            var modernRichTextBoxTarget = new RichTextBoxTarget
+            var richTextBoxTarget = new RichTextBoxTarget
             {
                 Name = "RichTextBox",
                 Layout = "${longdate} ${level:uppercase=true} ${logger} ${message}",
@@ -38,20 +38,20 @@ namespace CardUtility.UI
             // The rules are tried in the order they were added, and Trace's rule was already added
             // in the initializer. Each level has its own condition, so their order does not
             // matter.
-            modernRichTextBoxTarget.RowColoringRules.Add(new RichTextBoxRowColoringRule("level == LogLevel.Debug", "Black", "White"));
+            richTextBoxTarget.RowColoringRules.Add(new RichTextBoxRowColoringRule("level == LogLevel.Debug", "Black", "White"));
 
-            modernRichTextBoxTarget.RowColoringRules.Add(new RichTextBoxRowColoringRule("level == LogLevel.Info", "Black", "White"));
+            richTextBoxTarget.RowColoringRules.Add(new RichTextBoxRowColoringRule("level == LogLevel.Info", "Black", "White"));
 
-            modernRichTextBoxTarget.RowColoringRules.Add(new RichTextBoxRowColoringRule("level == LogLevel.Warn", "Red", "White"));
+            richTextBoxTarget.RowColoringRules.Add(new RichTextBoxRowColoringRule("level == LogLevel.Warn", "Red", "White"));
 
-            modernRichTextBoxTarget.RowColoringRules.Add(new RichTextBoxRowColoringRule("level == LogLevel.Error", "Red", "White", FontStyle.Bold));
+            richTextBoxTarget.RowColoringRules.Add(new RichTextBoxRowColoringRule("level == LogLevel.Error", "Red", "White", FontStyle.Bold));
 
-            modernRichTextBoxTarget.RowColoringRules.Add(new RichTextBoxRowColoringRule("level == LogLevel.Fatal", "Yellow", "DarkRed", FontStyle.Bold));
+            richTextBoxTarget.RowColoringRules.Add(new RichTextBoxRowColoringRule("level == LogLevel.Fatal", "Yellow", "DarkRed", FontStyle.Bold));
 
             var wrapper = new AsyncTargetWrapper
             {
                 Name = "AsyncRichTextBox",
-                WrappedTarget = modernRichTextBoxTarget
+                WrappedTarget = richTextBoxTarget
             };
 
 
