@@ -56,8 +56,8 @@ namespace CardUtility.Core
                 {
                     // Find returns null when an applet is missing, and that null is still added.
                     // Any other applets are dropped by Clear.
-                    var compatibilityApplet = applets.Find(applet => applet.Name.ToUpper() == "COMPATIBILITY");
-                    var agileApplet = applets.Find(applet => applet.Name.ToUpper() == "AGILE");
+                    var compatibilityApplet = applets.Find(applet => applet.Name.ToUpper() == ConstantStrings.COMPATIBILITY);
+                    var agileApplet = applets.Find(applet => applet.Name.ToUpper() == ConstantStrings.AGILE);
 
                     applets.Clear();
                     applets.Add(compatibilityApplet);
@@ -93,8 +93,8 @@ namespace CardUtility.Core
 
                 if (cardSeries == 8 && CentralData.CentralData.PlatformData.Series8ActiveMiddleware == Series8MiddlewareType.GemaltoOberthur)
                 {
-                    var compatibilityApplet = applets.Find(applet => applet.Name.ToUpper() == "COMPATIBILITY");
-                    var agileApplet = applets.Find(applet => applet.Name.ToUpper() == "AGILE");
+                    var compatibilityApplet = applets.Find(applet => applet.Name.ToUpper() == ConstantStrings.COMPATIBILITY);
+                    var agileApplet = applets.Find(applet => applet.Name.ToUpper() == ConstantStrings.AGILE);
 
                     applets.Clear();
                     applets.Add(agileApplet);
