@@ -118,11 +118,11 @@ namespace CardUtility.Core
             // Comes from CollectPlatformData. This value is not refreshed after
             // SetActiveProcessor, so CentralData keeps the processor as it was before the change.
             SCardInterfaceProviderType activeProcessor = CentralData.CentralData.PlatformData.Series8ActiveProcessor.ToApiProcessorType();
-            bool isLatestOtProcessor = CentralData.CentralData.PlatformData.IsLatestOTMiddlewareInstalled;
+            bool isLatestOtMiddlewareInstalled = CentralData.CentralData.PlatformData.IsLatestOTMiddlewareInstalled;
             bool isAnyOtMiddlewareInstalled = CentralData.CentralData.PlatformData.IsAnyOTMiddlewareInstalled;
 
 
-            if (isLatestOtProcessor)
+            if (isLatestOtMiddlewareInstalled)
             {
                 if (activeProcessor != SCardInterfaceProviderType.CT_API)
                 {
